@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class Utils : MonoBehaviour {
+
+	private const string LOG_TAG = "UnitySample.Utils";
+	
+	public static Texture loadImage (string url){
+
+		Texture texture = null;
+		var www = new WWW(url);
+		while (true) {
+			if (www.isDone) {
+					texture = www.texture;
+					www = null;
+					break;
+			}
+		}//while
+		return texture;
+	}//func
+
+}
