@@ -355,7 +355,7 @@ public class NativeExtention : MonoBehaviour {
 			UIShopController.Instance.unlockBullet5();
 
 			if(GameManager.moneySystem ==0)
-			Umeng.GA.Pay(8.00, Umeng.GA.PaySource.AppStore, "fruit", 1, 6.00);
+			Umeng.GA.Pay(8.00, Umeng.GA.PaySource.AppStore, "fruit", 1, 8.00);
 			else
 			Umeng.GA.Buy("buyFruit", 1, DataManager.Instance.GetWeaponPricesAlter(0, 4));
 			
@@ -524,7 +524,7 @@ public class NativeExtention : MonoBehaviour {
 		
 			
 			if(GameManager.moneySystem ==0)
-			Umeng.GA.Pay(8.00, Umeng.GA.PaySource.AppStore, "gift2", 1, 8.00);
+			Umeng.GA.Pay(8.00, Umeng.GA.PaySource.AppStore, "gift3", 1, 8.00);
 			else
 			Umeng.GA.Buy("buyGift3", 1, DataManager.Instance.giftPriceAlter[2]);
 			

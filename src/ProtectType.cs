@@ -22,7 +22,7 @@ public class ProtectType
     protected static string words = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789";
     public void Init(int val)
     {
-        // Appends 16 characters, so a second Init call lengthens the key instead of replacing it.
+        pzqnruq = "";
         for (var i = 0; i < 16; ++i)
         {
             pzqnruq += words[Random.Range(0, words.Length)];

@@ -551,7 +551,7 @@ public class UIGameController : MonoBehaviour
             showAchievement(gameAchievements.achKillWolfSingle500);
             DataManager.Instance.AchievementKillWolfSingle500 = 1;
         }
-        else if(DataManager.Instance.AchievementKillWolfSingle800 == 0 && GameManager.Instance.p_hitWolfNum.Value >= 1000)
+        else if(DataManager.Instance.AchievementKillWolfSingle800 == 0 && GameManager.Instance.p_hitWolfNum.Value >= 800)
         {
             showAchievement(gameAchievements.achKillWolfSingle800);
             DataManager.Instance.AchievementKillWolfSingle800 = 1;
@@ -563,20 +563,17 @@ public class UIGameController : MonoBehaviour
         }
         else
         {
-            // Inside this final branch the three ifs are independent. Several can be flagged in
-            // one call, and each later showAchievement overwrites the banner text of the earlier
-            // one.
             if(DataManager.Instance.AchievementRescueSingle100 == 0 && GameManager.Instance.p_saveSheep.Value >= 100)
             {
                 showAchievement(gameAchievements.achRescueSingle100);
                 DataManager.Instance.AchievementRescueSingle100 = 1;
             }
-            if(DataManager.Instance.AchievementRescueSingle200 == 0 && GameManager.Instance.p_saveSheep.Value >= 200)
+            else if(DataManager.Instance.AchievementRescueSingle200 == 0 && GameManager.Instance.p_saveSheep.Value >= 200)
             {
                 showAchievement(gameAchievements.achRescueSingle200);
                 DataManager.Instance.AchievementRescueSingle200 = 1;
             }
-            if(DataManager.Instance.AchievementKillFox100 == 0 && DataManager.Instance.killFoxTotal >= 100)
+            else if(DataManager.Instance.AchievementKillFox100 == 0 && DataManager.Instance.killFoxTotal >= 100)
             {
                 showAchievement(gameAchievements.achKillFox100);
                 DataManager.Instance.AchievementKillFox100 = 1;
@@ -1306,8 +1303,8 @@ public class UIGameController : MonoBehaviour
 				
 		if(GameManager.moneySystem == 0)
         {
-            m_buySpecialPanel.transform.FindChild("Price Label").GetComponent<UILabel>().text = string.Empty + DataManager.Instance.autoGiftPrice.ToString();
-            m_buySpecialPanel.transform.FindChild("CoinSprite").GetComponent<UISprite>().spriteName = "diamond";
+            m_buyAutoPanel.transform.FindChild("Price Label").GetComponent<UILabel>().text = string.Empty + DataManager.Instance.autoGiftPrice.ToString();
+            m_buyAutoPanel.transform.FindChild("CoinSprite").GetComponent<UISprite>().spriteName = "diamond";
         }
         else
         {
@@ -1492,6 +1489,7 @@ public class UIGameController : MonoBehaviour
     void inGameBuy()
     {
         NGUITools.SetActive(m_buyPanel, false);
+        bShowBuyPanel = false;
             
         // With moneySystem 0 the purchase goes through the native store, keyed by slot. Otherwise
         // it is paid in wool here.
@@ -1531,6 +1529,7 @@ public class UIGameController : MonoBehaviour
         // buyPanelOn is set again so that pause and back stay blocked while the purchase goes
         // through.
         buyPanelOn = true;
+        bShowBuyPanel = false;
         
         if(GameManager.moneySystem == 0)
         {

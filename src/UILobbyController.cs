@@ -110,11 +110,11 @@ public class UILobbyController : MonoBehaviour {
                     m_dailyPanel.GetComponent<PanelDaily>().checkDailyPanel();
                 }
             } else {
-                // A missed day, or a last launch day later than yesterday such as a second launch
-                // today, resets the streak to 1. A second launch on the same day therefore also
-                // resets a running streak.
-                DataManager.Instance.launchedDays = 1;
+                // A missed day, or a last launch day later than yesterday, resets the streak to 1. A
+                // second launch on the same day keeps the running streak.
                 string currentDate = System.DateTime.Today.ToString("dd-MM-yyyy");
+                if (!currentDate.Equals(lastLaunchedDay, StringComparison.Ordinal))
+                    DataManager.Instance.launchedDays = 1;
                 DataManager.Instance.lastLaunchDay = currentDate;
                 if (!currentDate.Equals(DataManager.Instance.lastRewardDay, StringComparison.Ordinal)) {
                     NGUITools.SetActive(m_dailyPanel, true);

@@ -1081,6 +1081,9 @@ public class UIShopController : MonoBehaviour {
                 NGUITools.SetActive(m_skillUpgradePanel.transform.FindChild("upButton").gameObject, true);
                 NGUITools.SetActive(m_skillUpgradePanel.transform.FindChild("CoinSprite1").gameObject, true);
                 NGUITools.SetActive(m_skillUpgradePanel.transform.FindChild("Price Label1").gameObject, true);
+                NGUITools.SetActive(m_skillUpgradePanel.transform.FindChild("buyButton").gameObject, true);
+                NGUITools.SetActive(m_skillUpgradePanel.transform.FindChild("CoinSprite2").gameObject, true);
+                NGUITools.SetActive(m_skillUpgradePanel.transform.FindChild("Price Label2").gameObject, true);
                 // The second price label follows the money system, just as the stone sprites do in
                 // Start: diamonds in system 0, wool otherwise.
                 if (GameManager.moneySystem == 0)
@@ -1110,6 +1113,10 @@ public class UIShopController : MonoBehaviour {
             m_skillUpgradePanel.transform.FindChild("item").GetComponent<UISlicedSprite>().spriteName = "auto";
             int autolv = DataManager.Instance.clipLevel;
             m_skillUpgradePanel.transform.FindChild("Level").GetComponent<UILabel>().text = "Lv " + autolv;
+            // Shown for every level below 5; the level-5 branch hides them again.
+            NGUITools.SetActive(m_skillUpgradePanel.transform.FindChild("upButton").gameObject, true);
+            NGUITools.SetActive(m_skillUpgradePanel.transform.FindChild("CoinSprite1").gameObject, true);
+            NGUITools.SetActive(m_skillUpgradePanel.transform.FindChild("Price Label1").gameObject, true);
             // Clip level 0 gets its own description text. The price is still skillUpgradeMoney[4,
             // 0].
             if (autolv == 0)
