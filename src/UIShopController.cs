@@ -582,6 +582,12 @@ public class UIShopController : MonoBehaviour {
         {
             chooseBoostName = chooseBoost4;
         }
+        // Boosts 1 to 4 follow chooseBoost1 to chooseBoost4. A boost checked while it has free
+        // charges is flagged, so CalculateFreeBooster spends one at the start of the game.
+        int boost = System.Array.IndexOf(new string[] { chooseBoost1, chooseBoost2, chooseBoost3, chooseBoost4 }, chooseBoostName) + 1;
+        ProtectType[] freeCounts = { DataManager.Instance.m_curMultiCount, DataManager.Instance.m_curDogCount, DataManager.Instance.m_curPierceCount, DataManager.Instance.m_curBombCount };
+        if (boost > 0)
+            CheckChooseBoosts(boost, go.GetComponent<UICheckboxTowSelect>().isChecked && freeCounts[boost - 1].Value > 0);
 
         // A newly checked boost goes into the first empty slot. When both slots are full the boost
         // stays checked but gets no slot.
