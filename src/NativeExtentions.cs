@@ -588,7 +588,7 @@ public class NativeExtention : MonoBehaviour {
 		int result=int.Parse(id)-1;
 		if(result==6||result==12||result==13||result==14||result==15||result==17||result==18||result==30)
 		{
-			if(GameManager.Instance.currState!=GameManager.gameState.MENU)
+			if(GameManager.Instance.currState==GameManager.gameState.PAUSE)
 			UIGameController.Instance.Resume();
 		}
 		
