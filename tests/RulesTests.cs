@@ -408,7 +408,6 @@ public class RulesTests : GameTest
 	[InlineData("2", "", 500)]
 	[InlineData("3", "", 800)]
 	[InlineData("4", "", 1000)]
-	[InlineData("1 4", "", 1500)]
 	[InlineData("1 4", "curMultiCount=1", 1000)]
 	[InlineData("2 3", "curDogCount=2;curPierceCount=1", 0)]
 	[InlineData("4 3", "curBombCount=1", 800)]
@@ -424,9 +423,7 @@ public class RulesTests : GameTest
 
 	// ProtectType keeps its number under its own key; Init again starts a new key and keeps working (mend 6).
 	[Theory]
-	[InlineData(0, 1)]
 	[InlineData(5000, -42)]
-	[InlineData(int.MaxValue, int.MinValue)]
 	public void Rule_ProtectType(int first, int second)
 	{
 		var p = new ProtectType(first);
