@@ -11,8 +11,6 @@ using Xunit;
 public class GameJobsTests : GameTest
 {
 	const string H = "UI Root/Game/";
-	static GameManager G => GameManager.Instance;
-	static DataManager D => DataManager.Instance;
 	static string[] Unlocked = { "int skillLevel0=1", "int skillLevel1=1", "int skillLevel2=1", "int skillLevel3=1" };
 
 	static bool Checked(string slot) => Get<UICheckbox>(H + "Slots/" + slot).isChecked;
@@ -24,15 +22,15 @@ public class GameJobsTests : GameTest
 	{
 		Played(Unlocked.Concat(new[] { "int skillCount0=5", "int skillCount1=10", "int skillCount2=1", "int skillCount3=2", "int myMoney=5000" }).ToArray());
 		StartRound();
-		G.currentGameMode = GameManager.gameMode.NORMAL;
+		Gm.currentGameMode = GameManager.gameMode.NORMAL;
 		Run("wait 22");
 		ScoreManager.Instance.CheckCombo(true, 12345, 0);
-		D.gainedMoney = 250;
-		G.p_saveSheep.Value = 3;
-		G.p_hitWolfNum.Value = 12;
-		G.extraBulletsCounts = 50;
-		G.clipCounts = 0;
-		G.currLevel = 3;
+		Dm.gainedMoney = 250;
+		Gm.p_saveSheep.Value = 3;
+		Gm.p_hitWolfNum.Value = 12;
+		Gm.extraBulletsCounts = 50;
+		Gm.clipCounts = 0;
+		Gm.currLevel = 3;
 		TimerScript.Instance.countDownSeconds[0] = 60f;
 		Run("wait 0.02");
 		Assert.Equal("12,345", Text(H + "Score Label"));
@@ -57,9 +55,9 @@ public class GameJobsTests : GameTest
 		Assert.False(Shown(H + "Quest1 Label"));
 
 		// A clip refilled hides the reload mark and the hints; stage 2 has two quests.
-		G.clipCounts = 6;
-		G.currentGameMode = GameManager.gameMode.STAGE;
-		G.currentStage = 2;
+		Gm.clipCounts = 6;
+		Gm.currentGameMode = GameManager.gameMode.STAGE;
+		Gm.currentStage = 2;
 		Run("wait 0.02");
 		Assert.True(Shown(H + "Slots/Stone/Checkmark") && !Shown(H + "Slots/Stone/reloadMark") && !Shown(H + "Reload Hint1"));
 		Assert.Equal("12/40", Text(H + "Quest1 Label"));
@@ -74,40 +72,40 @@ public class GameJobsTests : GameTest
 		Played(Unlocked.Concat(new[] { "int skillCount0=1", "int skillCount1=5", "int skillCount2=1", "int skillCount3=2" }).ToArray());
 		StartRound();
 		Run("tap " + H + "Slots/Slot2");
-		Assert.Equal(GameManager.bulletOption.PIERCE, G.currBulletOption);
+		Assert.Equal(GameManager.bulletOption.PIERCE, Gm.currBulletOption);
 		Assert.True(Checked("Slot2") && !Checked("Stone"));
 		Assert.Equal(1.2f, Find(H + "Slots/Slot2").transform.localScale.x);
 		Run("tap " + H + "Slots/Slot4");
-		Assert.Equal(GameManager.bulletOption.BOMB, G.currBulletOption);
+		Assert.Equal(GameManager.bulletOption.BOMB, Gm.currBulletOption);
 		Assert.True(Checked("Slot4") && !Checked("Slot2"));
 
 		// The dog slot sets the dogs on every wolf and keeps the bomb chosen.
 		Run("tap " + H + "Slots/Slot3", "wait 0.1");
-		Assert.Equal(3, G.p_hitWolfNum.Value);
-		Assert.Equal(0, G.bulletCounts[3]);
-		Assert.Equal(1, D.dogSpecialTotal);
-		Assert.Equal(GameManager.bulletOption.BOMB, G.currBulletOption);
+		Assert.Equal(3, Gm.p_hitWolfNum.Value);
+		Assert.Equal(0, Gm.bulletCounts[3]);
+		Assert.Equal(1, Dm.dogSpecialTotal);
+		Assert.Equal(GameManager.bulletOption.BOMB, Gm.currBulletOption);
 		Assert.True(Checked("Slot4") && !Checked("Slot3"));
 		Assert.Equal("0", Text(H + "Slots/Slot3/Count"));
 
 		// The last shot round: the slot goes back to the stone once the shot lands (SlotItemZero).
 		Run("tap " + H + "Slots/Slot1");
-		Assert.Equal(GameManager.bulletOption.SHOT, G.currBulletOption);
+		Assert.Equal(GameManager.bulletOption.SHOT, Gm.currBulletOption);
 		Run("shoot 480 320", "wait 1.5");
-		Assert.Equal(0, G.bulletCounts[1]);
-		Assert.Equal(GameManager.bulletOption.NULL, G.currBulletOption);
+		Assert.Equal(0, Gm.bulletCounts[1]);
+		Assert.Equal(GameManager.bulletOption.NULL, Gm.currBulletOption);
 		Assert.True(Checked("Stone") && !Checked("Slot1"));
 		Assert.Equal(1.2f, Find(H + "Slots/Stone").transform.localScale.x);
 
 		// StoneSelect and ReloadSelect refill the clip at clip level 0.
 		Run("shoot 480 320", "shoot 480 320");
-		Assert.Equal(4, G.clipCounts);
+		Assert.Equal(4, Gm.clipCounts);
 		Run("tap " + H + "Slots/Stone");
-		Assert.Equal(6, G.clipCounts);
-		Assert.Equal(52, G.bulletCounts[0]);
+		Assert.Equal(6, Gm.clipCounts);
+		Assert.Equal(52, Gm.bulletCounts[0]);
 		Run("shoot 480 320", "send UI Root/Game ReloadSelect");
-		Assert.Equal(6, G.clipCounts);
-		Assert.Equal(51, G.bulletCounts[0]);
+		Assert.Equal(6, Gm.clipCounts);
+		Assert.Equal(51, Gm.bulletCounts[0]);
 	}
 
 	[Fact]
@@ -122,12 +120,12 @@ public class GameJobsTests : GameTest
 		Assert.Equal("100", Text(H + "Buy Panel/countLabel"));
 		Assert.Equal("4", Text(H + "Buy Panel/Price Label"));
 		Assert.Equal("diamond", Sprite(H + "Buy Panel/CoinSprite"));
-		Assert.Equal(GameManager.gameState.PAUSE, G.currState);
+		Assert.Equal(GameManager.gameState.PAUSE, Gm.currState);
 		Assert.Equal(0f, Time.timeScale);
 		Run("tap " + H + "Buy Panel/Leave Button");
 		Assert.False(Shown(H + "Buy Panel"));
 		Assert.True(Checked("Stone"));
-		Assert.Equal(GameManager.gameState.GAME, G.currState);
+		Assert.Equal(GameManager.gameState.GAME, Gm.currState);
 		Assert.Equal(1f, Time.timeScale);
 
 		// No fox left: the fox panel; buying goes to the store.
@@ -137,42 +135,42 @@ public class GameJobsTests : GameTest
 		Run("tap " + H + "Buy Fox Panel/Buy Button");
 		Assert.Equal("InAppCallFoxInGame", Phone.Requests.Last());
 		Assert.False(Shown(H + "Buy Fox Panel"));
-		Assert.Equal(GameManager.gameState.GAME, G.currState);
+		Assert.Equal(GameManager.gameState.GAME, Gm.currState);
 
 		// No base ammo left: the coin refill, paid in coins.
-		G.bulletCounts[0] = 0;
-		G.clipCounts = 0;
+		Gm.bulletCounts[0] = 0;
+		Gm.clipCounts = 0;
 		Run("shoot 480 320");
 		Assert.True(Shown(H + "Buy Bullet Panel"));
 		Assert.Equal("bullet_1", Sprite(H + "Buy Bullet Panel/item"));
 		Run("tap " + H + "Buy Bullet Panel/Buy Button");
 		Assert.False(Shown(H + "Buy Bullet Panel"));
-		Assert.Equal(100, D.myMoney.Value);
-		Assert.Equal(54, G.bulletCounts[0]);
-		Assert.Equal(6, G.clipCounts);
+		Assert.Equal(100, Dm.myMoney.Value);
+		Assert.Equal(54, Gm.bulletCounts[0]);
+		Assert.Equal(6, Gm.clipCounts);
 
 		// Too few coins for a refill: the special coin offer, bought at the store.
-		G.bulletCounts[0] = 0;
-		G.clipCounts = 0;
+		Gm.bulletCounts[0] = 0;
+		Gm.clipCounts = 0;
 		Run("shoot 480 320");
 		Assert.True(Shown(H + "Buy Special Panel"));
 		Assert.Equal("15", Text(H + "Buy Special Panel/Price Label"));
-		Assert.Equal(GameManager.gameState.PAUSE, G.currState);
+		Assert.Equal(GameManager.gameState.PAUSE, Gm.currState);
 		Run("tap " + H + "Buy Special Panel/Buy Button");
 		Assert.Equal("InAppPurchaseC03", Phone.Requests.Last());
 		Assert.False(Shown(H + "Buy Special Panel"));
-		Assert.Equal(GameManager.gameState.GAME, G.currState);
+		Assert.Equal(GameManager.gameState.GAME, Gm.currState);
 
 		// Every fifth wave below auto-reload level 3: the auto-reload offer.
 		foreach (var w in enemyManager.wolves) w.speed = 0;
-		G.currLevel = 4;
+		Gm.currLevel = 4;
 		Run("wait 30");
 		Assert.True(Shown(H + "Buy Auto Panel"));
 		Assert.Equal("6", Text(H + "Buy Auto Panel/Price Label"));
-		Assert.Equal(GameManager.gameState.PAUSE, G.currState);
+		Assert.Equal(GameManager.gameState.PAUSE, Gm.currState);
 		Run("tap " + H + "Buy Auto Panel/Leave Button");
 		Assert.False(Shown(H + "Buy Auto Panel"));
-		Assert.Equal(GameManager.gameState.GAME, G.currState);
+		Assert.Equal(GameManager.gameState.GAME, Gm.currState);
 		Assert.Equal(1f, Time.timeScale);
 	}
 
@@ -181,25 +179,25 @@ public class GameJobsTests : GameTest
 	{
 		Played("int skillLevel1=1", "int myMoney=100");
 		StartRound();
-		D.gainedMoney = 40;
+		Dm.gainedMoney = 40;
 		Run("tap " + H + "Pause Button");
 		Assert.True(Shown(H + "Pause Panel"));
-		Assert.Equal(GameManager.gameState.PAUSE, G.currState);
+		Assert.Equal(GameManager.gameState.PAUSE, Gm.currState);
 		Assert.Equal(0f, Time.timeScale);
 		// The app going away and back keeps a game paused in play paused.
 		Run("pause", "resume");
-		Assert.Equal(GameManager.gameState.PAUSE, G.currState);
+		Assert.Equal(GameManager.gameState.PAUSE, Gm.currState);
 		Assert.Equal(0f, Time.timeScale);
 		Run("tap " + H + "Pause Panel/Resume Button");
 		Assert.False(Shown(H + "Pause Panel"));
-		Assert.Equal(GameManager.gameState.GAME, G.currState);
+		Assert.Equal(GameManager.gameState.GAME, Gm.currState);
 		Assert.Equal(1f, Time.timeScale);
 
 		Run("pause");
-		Assert.Equal(GameManager.gameState.PAUSE, G.currState);
+		Assert.Equal(GameManager.gameState.PAUSE, Gm.currState);
 		Assert.Equal(0f, Time.timeScale);
 		Run("resume");
-		Assert.Equal(GameManager.gameState.GAME, G.currState);
+		Assert.Equal(GameManager.gameState.GAME, Gm.currState);
 		Assert.Equal(1f, Time.timeScale);
 
 		// With a purchase panel open neither pause nor the way back is taken.
@@ -211,9 +209,9 @@ public class GameJobsTests : GameTest
 		Run("tap " + H + "Pause Button", "tap " + H + "Pause Panel/Main Button", "wait 0.02");
 		Assert.True(Shown("UI Root/Lobby"));
 		Assert.False(Shown("UI Root/Game"));
-		Assert.Equal(GameManager.gameState.MENU, G.currState);
-		Assert.Equal(2, D.GameCount);
-		Assert.Equal(140, D.myMoney.Value);
+		Assert.Equal(GameManager.gameState.MENU, Gm.currState);
+		Assert.Equal(2, Dm.GameCount);
+		Assert.Equal(140, Dm.myMoney.Value);
 	}
 
 	[Fact]
@@ -226,12 +224,12 @@ public class GameJobsTests : GameTest
 		Assert.Equal("成就:  恶狼狩猎者", Text(H + "Achievement/LabelTitle"));
 		Assert.Equal("累计杀死2000只狼, 奖励1000金", Text(H + "Achievement/LabelDescription"));
 		Assert.Equal("kill", Sprite(H + "Achievement/icon"));
-		Assert.Equal(1, D.AchievementKillWolf2000);
+		Assert.Equal(1, Dm.AchievementKillWolf2000);
 		Run("wait 7");
 		Assert.True(Shown(H + "Achievement"));
 		Run("wait 1.1");
 		Assert.False(Shown(H + "Achievement"));
-		Assert.Equal(1, D.AchievementKillWolf2000);
+		Assert.Equal(1, Dm.AchievementKillWolf2000);
 	}
 
 	[Fact]
@@ -259,7 +257,7 @@ public class GameJobsTests : GameTest
 		Assert.Equal("4", Text(R + "countdownLabel"));
 		Run("wait 5.1");
 		Assert.False(Shown(H + "Revange Panel"));
-		Assert.Equal(GameManager.gameState.GAME, G.currState);
+		Assert.Equal(GameManager.gameState.GAME, Gm.currState);
 		Assert.False(Shown("UI Root/Game Over"));
 
 		// A wolf left strong offers the rebirth; the store's refusal ends the round.
@@ -270,7 +268,7 @@ public class GameJobsTests : GameTest
 		Run("wait 10");
 		Assert.Equal("InAppRebirth", Phone.Requests.Last());
 		Assert.True(Shown("UI Root/Game Over"));
-		Assert.Equal(GameManager.gameState.GAMEOVER, G.currState);
+		Assert.Equal(GameManager.gameState.GAMEOVER, Gm.currState);
 	}
 
 	[Fact]
@@ -301,11 +299,11 @@ public class GameJobsTests : GameTest
 		Assert.Equal("第2波", Text(H + "Wave Label"));
 		Assert.True(Get<TweenPosition>(H + "Wave Label").enabled && Get<TweenRotation>(H + "Wave Label").enabled);
 
-		G.extraBulletsCounts = 50;
-		int before = G.bulletCounts[0] + G.clipCounts;
+		Gm.extraBulletsCounts = 50;
+		int before = Gm.bulletCounts[0] + Gm.clipCounts;
 		Run("tap " + H + "Slots/Stone");
 		Assert.True(Get<ParticleEmitter>(H + "Bullet Plus Particle").emit);
-		Assert.Equal(before + 50, G.bulletCounts[0] + G.clipCounts);
+		Assert.Equal(before + 50, Gm.bulletCounts[0] + Gm.clipCounts);
 		Run("wait 1.1");
 		Assert.False(Get<ParticleEmitter>(H + "Bullet Plus Particle").emit);
 	}
@@ -332,11 +330,11 @@ public class GameJobsTests : GameTest
 		Run("swipe -100");
 		Assert.Equal("1 / 3", Text(P + "Page Label"));
 		// Swipes on the help screen fire nothing.
-		Assert.Equal(6, G.clipCounts);
+		Assert.Equal(6, Gm.clipCounts);
 		Run("tap " + P + "Return Button", "wait 0.02");
 		Assert.False(Shown("Popup Pos/Panel Help(Clone)"));
 		Assert.Equal(1f, Time.timeScale);
-		Assert.False(G.bPopup);
+		Assert.False(Gm.bPopup);
 	}
 
 	[Fact]
@@ -345,8 +343,8 @@ public class GameJobsTests : GameTest
 		Played("int gameExp=90", "int bestScore=1500", "int clipLevel=3", "int numSlingshot=2");
 		StartRound();
 		ScoreManager.Instance.CheckCombo(true, 2000, 0);
-		G.p_hitWolfNum.Value = 7;
-		G.p_saveSheep.Value = 2;
+		Gm.p_hitWolfNum.Value = 7;
+		Gm.p_saveSheep.Value = 2;
 		Place("Wolf1", 0.2f);
 		WaitFor("UI Root/Game Over");
 		const string O = "UI Root/Game Over/";
@@ -362,11 +360,11 @@ public class GameJobsTests : GameTest
 		Assert.Equal("10%", Text(O + "Game Result/Level/Percent Count"));
 		Assert.Equal(0.1f, Get<UISlider>(O + "Game Result/Level/Progress Bar").sliderValue, 3);
 		Assert.NotNull(Get<TweenScale>(O + "Level Up Effect"));
-		Assert.Equal(5, D.m_numSlingshot.Value);
-		Assert.Equal(2000, D.bestScore.Value);
+		Assert.Equal(5, Dm.m_numSlingshot.Value);
+		Assert.Equal(2000, Dm.bestScore.Value);
 		Assert.True(Shown(O + "Unlock Notice"));
 		Assert.Equal("skill_shot", Sprite(O + "Unlock Notice/icon"));
-		Assert.Equal(1, D.GetUnlockSkills(0));
+		Assert.Equal(1, Dm.GetUnlockSkills(0));
 		Run("tap " + O + "Unlock Notice/Close Button");
 		Assert.False(Shown(O + "Unlock Notice"));
 
@@ -377,14 +375,14 @@ public class GameJobsTests : GameTest
 		Phone.AnswerPaid = true;
 		Run("tap " + O + "High Score/Buy Button");
 		Assert.Equal("InAppBuyWeapon6", Phone.Requests.Last());
-		Assert.True(D.GetUnlockWeaponState(5));
+		Assert.True(Dm.GetUnlockWeaponState(5));
 		Assert.True(Shown(O + "High Score/Buy Button"));
 		Assert.Equal("已购买", Text(O + "High Score/Buy Button/Label"));
 
 		Run("tap " + O + "Main Menu Button", "wait 0.02");
 		Assert.True(Shown("UI Root/Lobby"));
 		Assert.False(Shown("UI Root/Game Over"));
-		Assert.Equal(GameManager.gameState.MENU, G.currState);
+		Assert.Equal(GameManager.gameState.MENU, Gm.currState);
 	}
 
 	[Fact]
@@ -398,15 +396,15 @@ public class GameJobsTests : GameTest
 		Assert.NotNull(Find("Effect Hit(Clone)"));
 		Run("shoot 480 320", "wait 0.6");
 		Assert.Equal(enemyManager.state.HITED, wolf2.currState);
-		Assert.Equal(1, G.p_hitWolfNum.Value);
+		Assert.Equal(1, Gm.p_hitWolfNum.Value);
 		Assert.Equal(100, ScoreManager.Instance.GetGameScore());
 		Assert.Equal(1, ScoreManager.Instance.GetComboCount());
 
 		// The fox gives its coins once.
-		int coins = D.gainedMoney;
+		int coins = Dm.gainedMoney;
 		Run("send UI Root/Game FoxSelect", "shoot 672 192", "shoot 672 192", "wait 1.5");
-		Assert.Equal(coins + 200, D.gainedMoney);
-		Assert.Equal(1, D.killFoxTotal);
+		Assert.Equal(coins + 200, Dm.gainedMoney);
+		Assert.Equal(1, Dm.killFoxTotal);
 		Assert.Null(Find("Fox(Clone)"));
 
 		Run("shoot 800 600", "wait 1.5");
@@ -423,8 +421,8 @@ public class GameJobsTests : GameTest
 		Run("tap " + H + "Slots/Slot4", "shoot 352 240", "wait 1");
 		Assert.NotNull(Find("Effect Bomb(Clone)"));
 		Assert.Equal(enemyManager.state.HITED, Get<enemyManager>("Wolf1").currState);
-		Assert.Equal(0, G.bulletCounts[4]);
-		Assert.Equal(GameManager.bulletOption.NULL, G.currBulletOption);
+		Assert.Equal(0, Gm.bulletCounts[4]);
+		Assert.Equal(GameManager.bulletOption.NULL, Gm.currBulletOption);
 		Assert.True(Checked("Stone") && !Checked("Slot4"));
 	}
 
@@ -449,7 +447,7 @@ public class GameJobsTests : GameTest
 		StartRound();
 		Material layer(int i) => Get<Renderer>("bg3/Layer" + i).material;
 		Assert.Equal("day", layer(1).mainTexture.name);
-		G.currLevel = 7;
+		Gm.currLevel = 7;
 		Run("wait 0.1");
 		Assert.True(Shown("bg3/firefly"));
 		Assert.True(Get<Animation>("bg3").IsPlaying("day_night"));
@@ -457,14 +455,14 @@ public class GameJobsTests : GameTest
 		Assert.All(new[] { 1, 2, 3 }, i => Assert.Equal("night", layer(i).mainTexture.name));
 		Assert.Equal(171 / 255f, layer(1).GetColor("_Color").r, 3);
 
-		G.currLevel = 11;
+		Gm.currLevel = 11;
 		Run("wait 0.1");
 		Assert.All(new[] { 1, 2, 3 }, i => Assert.Equal("day", layer(i).mainTexture.name));
 		Assert.Equal(25 / 255f, layer(1).GetColor("_Color").r, 3);
 		Assert.False(Shown("bg3/firefly"));
 		Assert.True(Get<Animation>("bg3").IsPlaying("night_day"));
 
-		G.currLevel = 14;
+		Gm.currLevel = 14;
 		Run("wait 4.5");
 		Assert.Equal("night", layer(2).mainTexture.name);
 		Run("tap " + H + "Pause Button", "tap " + H + "Pause Panel/Main Button", "wait 0.1");
@@ -490,17 +488,17 @@ public class GameJobsTests : GameTest
 		// Refused: the round goes on.
 		Run("tap " + H + "Slots/Slot2", "tap " + H + "Buy Panel/Buy Button");
 		Assert.Equal("InAppBuyInGameBullet2", Phone.Requests.Last());
-		Assert.Equal(GameManager.gameState.GAME, G.currState);
+		Assert.Equal(GameManager.gameState.GAME, Gm.currState);
 		Assert.Equal(1f, Time.timeScale);
-		Assert.Equal(0, G.bulletCounts[2]);
+		Assert.Equal(0, Gm.bulletCounts[2]);
 		// Granted: ten base packs of pierce rounds, chosen at once.
 		Phone.AnswerPaid = true;
 		Run("tap " + H + "Slots/Slot2", "tap " + H + "Buy Panel/Buy Button");
-		Assert.Equal(100, G.bulletCounts[2]);
-		Assert.Equal(100, D.GetBulletCounts(1));
-		Assert.Equal(GameManager.bulletOption.PIERCE, G.currBulletOption);
+		Assert.Equal(100, Gm.bulletCounts[2]);
+		Assert.Equal(100, Dm.GetBulletCounts(1));
+		Assert.Equal(GameManager.bulletOption.PIERCE, Gm.currBulletOption);
 		Assert.True(Checked("Slot2") && !Checked("Stone"));
-		Assert.Equal(GameManager.gameState.GAME, G.currState);
+		Assert.Equal(GameManager.gameState.GAME, Gm.currState);
 
 		// Too little wool opens the wool page; the phone's CompleteBuyWool pays the pack and closes it.
 		GameManager.moneySystem = 1;
@@ -508,11 +506,11 @@ public class GameJobsTests : GameTest
 		{
 			Run("tap " + H + "Slots/Slot1", "tap " + H + "Buy Panel/Buy Button");
 			Assert.True(Shown(H + "In Game Buy/Wool Page") && Shown(H + "In Game Buy/LackLabel"));
-			Assert.Equal(GameManager.gameState.PAUSE, G.currState);
+			Assert.Equal(GameManager.gameState.PAUSE, Gm.currState);
 			n.CompleteBuyWool("2");
-			Assert.Equal(400, D.myWool.Value);
+			Assert.Equal(400, Dm.myWool.Value);
 			Assert.False(Shown(H + "In Game Buy"));
-			Assert.Equal(GameManager.gameState.GAME, G.currState);
+			Assert.Equal(GameManager.gameState.GAME, Gm.currState);
 		}
 		finally
 		{
@@ -573,9 +571,9 @@ public class GameJobsTests : GameTest
 		WaitFor("UI Root/Game Over");
 		Run("wait 4", "tap UI Root/Game Over/High Score/Buy Button");
 		Assert.Equal(product, Phone.Requests.Last());
-		int clip = G.clipCounts;
+		int clip = Gm.clipCounts;
 		Run("shoot 480 320", "wait 0.5");
-		Assert.Equal(GameManager.gameState.GAMEOVER, G.currState);
-		Assert.Equal(clip, G.clipCounts);
+		Assert.Equal(GameManager.gameState.GAMEOVER, Gm.currState);
+		Assert.Equal(clip, Gm.clipCounts);
 	}
 }

@@ -51,6 +51,8 @@ public abstract class GameTest : IDisposable
 		Run("tap UI Root/Lobby/Right Panel/Start Button", "wait 1.2");
 	}
 
+	protected static GameManager Gm => GameManager.Instance;
+	protected static DataManager Dm => DataManager.Instance;
 	protected static GameObject Find(string path) => Scene.Find(path);
 	protected static T Get<T>(string path) where T : Component => Scene.Find(path).GetComponent<T>();
 	protected static string Text(string path) => Get<UILabel>(path).text;

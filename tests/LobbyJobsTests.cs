@@ -11,7 +11,6 @@ public class LobbyJobsTests : GameTest
 	const string Popup = "Popup Pos/Panel Popup(Clone)";
 	const string Bone = L + "Gili/Bip001/Bip001 Pelvis/Bip001 Spine/Bip001 Spine1/Bip001 Neck/Bip001 L Clavicle/Bip001 L UpperArm/Bip001 L Forearm/Bip001 L Hand/bullet/";
 
-	static DataManager Data => DataManager.Instance;
 	static bool Checked(string path) => Get<UICheckbox>(path).isChecked;
 
 	// The app quits (saving) and starts again on the same prefs file.
@@ -64,14 +63,14 @@ public class LobbyJobsTests : GameTest
 		Assert.True(Shown(L + "Daily/Day1/Check"));
 		Assert.False(Shown(L + "Daily/Day2/Check"));
 		Run("tap " + L + "Daily/Reward Button");
-		Assert.Equal(400, Data.myMoney.Value);
+		Assert.Equal(400, Dm.myMoney.Value);
 		Assert.False(Shown(L + "Daily"));
-		Assert.Equal(Today, Data.lastRewardDay);
+		Assert.Equal(Today, Dm.lastRewardDay);
 
 		Restart();
 		Assert.False(Shown(L + "Daily"));
-		Assert.Equal(1, Data.launchedDays);
-		Assert.Equal(400, Data.myMoney.Value);
+		Assert.Equal(1, Dm.launchedDays);
+		Assert.Equal(400, Dm.myMoney.Value);
 	}
 
 	[Fact]
@@ -94,10 +93,10 @@ public class LobbyJobsTests : GameTest
 		Run("tap " + L + "Gift Select/gift2");
 		Assert.Contains("InAppBuyGift2", Phone.Requests);
 		Assert.False(Shown(L + "Gift Select"));
-		Assert.False(Data.hasGotGift2);
-		Assert.Equal(5, Data.m_numSlingshot.Value);
-		Assert.False(Data.GetUnlockWeaponState(2));
-		Assert.Equal(0, Data.m_curMultiCount.Value);
+		Assert.False(Dm.hasGotGift2);
+		Assert.Equal(5, Dm.m_numSlingshot.Value);
+		Assert.False(Dm.GetUnlockWeaponState(2));
+		Assert.Equal(0, Dm.m_curMultiCount.Value);
 	}
 
 	[Fact]
@@ -115,12 +114,12 @@ public class LobbyJobsTests : GameTest
 		Assert.Equal("kakao_talk_invite", Sprite(L + "Achievements/Ach3/button/Background"));
 
 		Run("tap " + L + "Achievements/Ach1/button");
-		Assert.Equal(600, Data.myMoney.Value);
-		Assert.Equal(2, Data.AchievementRescueSingle50);
+		Assert.Equal(600, Dm.myMoney.Value);
+		Assert.Equal(2, Dm.AchievementRescueSingle50);
 		Assert.Equal("kkotalk", Sprite(L + "Achievements/Ach1/button/Background"));
 		Run("tap " + L + "Achievements/Ach1/button", "tap " + L + "Achievements/Ach2/button", "tap " + L + "Achievements/Ach3/button");
-		Assert.Equal(600, Data.myMoney.Value);
-		Assert.Equal(0, Data.AchievementRescueSingle200);
+		Assert.Equal(600, Dm.myMoney.Value);
+		Assert.Equal(0, Dm.AchievementRescueSingle200);
 	}
 
 	[Fact]
@@ -132,10 +131,10 @@ public class LobbyJobsTests : GameTest
 		var gm = GameManager.Instance;
 		Assert.Equal(new[] { GameManager.bulletOption.SHOT, GameManager.bulletOption.PIERCE, GameManager.bulletOption.DOG, GameManager.bulletOption.BOMB },
 			new[] { gm.itemSlot2, gm.itemSlot3, gm.itemSlot4, gm.itemSlot5 });
-		Assert.Equal(2, Data.m_numSlingshot.Value);
+		Assert.Equal(2, Dm.m_numSlingshot.Value);
 		Assert.Equal(900, UIController.Instance.m_prevBestScore);
 		Assert.Equal(4, UIController.Instance.m_prevLevel);
-		Assert.Equal(1, Data.m_curMultiCount.Value);
+		Assert.Equal(1, Dm.m_curMultiCount.Value);
 		Assert.True(Shown("UI Root/Game"));
 		Assert.False(Shown("UI Root/Lobby"));
 		Assert.Equal(new[] { "skill_shot", "skill_pen", "skill_dog", "skill_bomb" }, new[] { 1, 2, 3, 4 }.Select(i => Sprite("UI Root/Game/Slots/Slot" + i + "/Choose")));
@@ -151,7 +150,7 @@ public class LobbyJobsTests : GameTest
 		Assert.True(Shown(InApp + "Slingshot Page"));
 		Assert.False(Shown(InApp + "Coin Page"));
 		Assert.Equal(GameManager.gameState.MENU, GameManager.Instance.currState);
-		Assert.Equal(0, Data.m_numSlingshot.Value);
+		Assert.Equal(0, Dm.m_numSlingshot.Value);
 	}
 
 	[Fact]
@@ -183,8 +182,8 @@ public class LobbyJobsTests : GameTest
 		Assert.False(Shown(InApp + "Coin Page"));
 		Run("tap " + InApp + "Slingshot Page/Buy2", "tap " + InApp + "Buy Coin Tap", "tap " + InApp + "Coin Page/Buy3");
 		Assert.Equal(new[] { "InAppBySlingshot30", "InAppPurchaseC03" }, Phone.Requests);
-		Assert.Equal(5, Data.m_numSlingshot.Value);
-		Assert.Equal(0, Data.myMoney.Value);
+		Assert.Equal(5, Dm.m_numSlingshot.Value);
+		Assert.Equal(0, Dm.myMoney.Value);
 	}
 
 	[Fact]
@@ -193,9 +192,9 @@ public class LobbyJobsTests : GameTest
 		Played("int myMoney=0");
 		Grant("9");
 		Run("wait 0.02");
-		Assert.True(Data.GetUnlockWeaponState(2));
+		Assert.True(Dm.GetUnlockWeaponState(2));
 		Assert.Equal(GameManager.bulletGrade.WEIGHT, GameManager.Instance.itemSlot1);
-		Assert.Equal(2, Data.prevWeapon);
+		Assert.Equal(2, Dm.prevWeapon);
 		Assert.False(Shown(Shop + "Stones/Stone2/Lock"));
 		Assert.False(Shown(Shop + "Stones/Stone2/Coin"));
 		Assert.True(Shown(Shop + "Stones/Stone1/Lock"));
@@ -211,7 +210,7 @@ public class LobbyJobsTests : GameTest
 
 		Run("tap " + Shop + "Stones/Stone0", "wait 0.02");
 		Assert.Equal(GameManager.bulletGrade.STONE, GameManager.Instance.itemSlot1);
-		Assert.Equal(0, Data.prevWeapon);
+		Assert.Equal(0, Dm.prevWeapon);
 		Assert.True(Checked(Shop + "Stones/Stone0"));
 		Assert.False(Checked(Shop + "Stones/Stone2"));
 		Assert.Equal("bullet_1", Sprite(Shop + "Preview"));
@@ -226,30 +225,30 @@ public class LobbyJobsTests : GameTest
 		Played("int myMoney=5000");
 		Run("tap " + Shop + "Upgrade/Upgrade Button");
 		Assert.True(Shown(Popup));
-		Assert.Equal(0, Data.GetWeaponLevel(0));
+		Assert.Equal(0, Dm.GetWeaponLevel(0));
 		Run("tap " + Popup + "/Submit Button", "wait 0.02");
 		Assert.Null(Find(Popup));
-		Assert.Equal(1, Data.GetWeaponLevel(0));
-		Assert.Equal(4500, Data.myMoney.Value);
+		Assert.Equal(1, Dm.GetWeaponLevel(0));
+		Assert.Equal(4500, Dm.myMoney.Value);
 		Assert.True(Shown(Shop + "Upgrade/Pip1"));
 		Assert.False(Shown(Shop + "Upgrade/Pip2"));
 		Assert.Equal("1000", Text(Shop + "Upgrade/Price Label"));
 
 		// Too few coins: the coin page instead of a popup.
-		Data.myMoney.Value = 999;
+		Dm.myMoney.Value = 999;
 		Run("tap " + Shop + "Upgrade/Upgrade Button");
 		Assert.Null(Find(Popup));
 		Assert.True(Shown(InApp + "Coin Page"));
-		Assert.Equal(1, Data.GetWeaponLevel(0));
-		Assert.Equal(999, Data.myMoney.Value);
+		Assert.Equal(1, Dm.GetWeaponLevel(0));
+		Assert.Equal(999, Dm.myMoney.Value);
 
 		// Level 5 does nothing.
 		Played("int myMoney=99999", "int weaponLevel0=5");
 		Run("tap " + Shop + "Upgrade/Upgrade Button", "wait 0.02");
 		Assert.Null(Find(Popup));
 		Assert.False(Shown(InApp));
-		Assert.Equal(5, Data.GetWeaponLevel(0));
-		Assert.Equal(99999, Data.myMoney.Value);
+		Assert.Equal(5, Dm.GetWeaponLevel(0));
+		Assert.Equal(99999, Dm.myMoney.Value);
 	}
 
 	[Fact]
@@ -270,24 +269,24 @@ public class LobbyJobsTests : GameTest
 		Assert.Equal("1000", Text(Panel + "/Price Label1"));
 		Assert.Equal("6", Text(Panel + "/Price Label2"));
 		Run("tap " + Panel + "/upButton", "wait 0.02");
-		Assert.Equal(4000, Data.myMoney.Value);
-		Assert.Equal(2, Data.GetUnlockSkills(0));
+		Assert.Equal(4000, Dm.myMoney.Value);
+		Assert.Equal(2, Dm.GetUnlockSkills(0));
 		Assert.Equal("Lv 2", Text(Panel + "/Level"));
 		Assert.Equal("Lv2", Text(Shop + "Boosts/Boost1/Level"));
 		Run("tap " + Panel + "/buyButton");
 		Assert.Equal(new[] { "InAppUpgradeSkill1" }, Phone.Requests);
-		Assert.Equal(2, Data.GetUnlockSkills(0));
-		Assert.Equal(4000, Data.myMoney.Value);
+		Assert.Equal(2, Dm.GetUnlockSkills(0));
+		Assert.Equal(4000, Dm.myMoney.Value);
 
 		// The auto reload: level 1 sets the clip size and capacity.
 		Run("tap " + Panel + "/Close Button", "tap " + Shop + "Boosts/Boost5/Arrow");
 		Assert.Equal("auto", Sprite(Panel + "/item"));
 		Assert.Equal("1000", Text(Panel + "/Price Label1"));
 		Run("tap " + Panel + "/upButton");
-		Assert.Equal(3000, Data.myMoney.Value);
-		Assert.Equal(1, Data.clipLevel);
-		Assert.Equal(8, Data.clipSize);
-		Assert.Equal(80, Data.clipMax);
+		Assert.Equal(3000, Dm.myMoney.Value);
+		Assert.Equal(1, Dm.clipLevel);
+		Assert.Equal(8, Dm.clipSize);
+		Assert.Equal(80, Dm.clipMax);
 		Assert.Equal("Lv 1", Text(Panel + "/Level"));
 	}
 
@@ -300,24 +299,24 @@ public class LobbyJobsTests : GameTest
 		Assert.True(Get<UICheckboxTowSelect>(Shop + "Boosts/Boost1").isChecked);
 		Assert.True(Checked(Slot1));
 		Assert.Equal("skill_shot", Sprite(Slot1 + "/Checkmark"));
-		Assert.Equal(0, Data.CurEquipPrice);
+		Assert.Equal(0, Dm.CurEquipPrice);
 
 		Run("tap " + Shop + "Boosts/Boost2");
 		Assert.True(Checked(Slot2));
 		Assert.Equal("skill_dog", Sprite(Slot2 + "/Checkmark"));
-		Assert.Equal(500, Data.CurEquipPrice);
+		Assert.Equal(500, Dm.CurEquipPrice);
 
 		// Tapping the slot takes the boost out again.
 		Run("tap " + Slot2);
 		Assert.False(Checked(Slot2));
 		Assert.False(Get<UICheckboxTowSelect>(Shop + "Boosts/Boost2").isChecked);
-		Assert.Equal(0, Data.CurEquipPrice);
+		Assert.Equal(0, Dm.CurEquipPrice);
 		Assert.Equal(1, UIShopController.mChooseCheckCount);
 
 		StartRound();
-		Assert.Equal(0, Data.m_curMultiCount.Value);
-		Assert.Equal(0, Data.m_curDogCount.Value);
-		Assert.Equal(5000, Data.myMoney.Value);
+		Assert.Equal(0, Dm.m_curMultiCount.Value);
+		Assert.Equal(0, Dm.m_curDogCount.Value);
+		Assert.Equal(5000, Dm.myMoney.Value);
 	}
 
 	[Fact]
@@ -344,20 +343,20 @@ public class LobbyJobsTests : GameTest
 		Run("tap " + Shop + "Upgrade/Upgrade Button", "tap " + Popup + "/Submit Button");
 		Grant("9");
 		Run("tap " + Shop + "Boosts/Boost5/Arrow", "tap " + Shop + "Skill Upgrade/upButton", "wait 0.02");
-		Assert.Equal(4000, Data.myMoney.Value);
+		Assert.Equal(4000, Dm.myMoney.Value);
 
 		Restart();
-		Assert.Equal(4000, Data.myMoney.Value);
+		Assert.Equal(4000, Dm.myMoney.Value);
 		Assert.Equal("4000", Text(L + "Right Panel/Panel Show Coin/Coin"));
-		Assert.Equal(2, Data.AchievementRescueSingle50);
-		Assert.Equal(1, Data.GetWeaponLevel(0));
-		Assert.True(Data.GetUnlockWeaponState(2));
+		Assert.Equal(2, Dm.AchievementRescueSingle50);
+		Assert.Equal(1, Dm.GetWeaponLevel(0));
+		Assert.True(Dm.GetUnlockWeaponState(2));
 		Assert.Equal(GameManager.bulletGrade.WEIGHT, GameManager.Instance.itemSlot1);
 		Assert.True(Checked(Shop + "Stones/Stone2"));
 		Assert.False(Shown(Shop + "Stones/Stone2/Lock"));
-		Assert.Equal(1, Data.clipLevel);
-		Assert.Equal(8, Data.clipSize);
-		Assert.Equal(4, Data.m_numSlingshot.Value);
-		Assert.Equal(Today, Data.lastLaunchDay);
+		Assert.Equal(1, Dm.clipLevel);
+		Assert.Equal(8, Dm.clipSize);
+		Assert.Equal(4, Dm.m_numSlingshot.Value);
+		Assert.Equal(Today, Dm.lastLaunchDay);
 	}
 }

@@ -13,8 +13,6 @@ public class RulesTests : GameTest
 	const string Hud = "UI Root/Game/";
 	const string Over = "UI Root/Game Over/";
 	const string Shop = "UI Root/Lobby/Shop/";
-	static GameManager Gm => GameManager.Instance;
-	static DataManager Dm => DataManager.Instance;
 
 	// Saved ints written "key=value;key=value".
 	static string[] Ints(string list) => list.Split(';', StringSplitOptions.RemoveEmptyEntries).Select(s => "int " + s).ToArray();
