@@ -96,14 +96,12 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
-		public bool useGravity = true;  // kept, but gravity is not simulated
 		public bool isKinematic;
 	}
 
 	public class Collider : Component
 	{
 		public bool enabled = true;
-		public bool isTrigger;
 	}
 
 	public class BoxCollider : Collider
@@ -157,6 +155,5 @@ namespace UnityEngine
 		}
 		public void Stop() { on = false; pausedAt = -1; }
 		public void Pause() { if (isPlaying) pausedAt = Time.real; }
-		public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { }
 	}
 }

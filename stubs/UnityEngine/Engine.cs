@@ -1,5 +1,5 @@
 // Stand-in for Unity's player loop (Engine, the host's handle on it), Time and Input: one Step is one frame
-// of 0.02 s: Awake/Start, FixedUpdate with rigidbody moves and trigger checks, Update, Invoke, coroutines,
+// of 0.02 s: Awake/Start, FixedUpdate with rigidbody moves and trigger checks, Update, coroutines,
 // then the pending Destroys.
 using System;
 using System.Collections;
@@ -16,7 +16,6 @@ namespace UnityEngine
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<(Object obj, double due)> doomed = new List<(Object, double)>();
 		internal static readonly List<Coroutine> routines = new List<Coroutine>();
-		internal static readonly List<(MonoBehaviour b, string name, double due)> invokes = new List<(MonoBehaviour, string, double)>();
 		static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 		static readonly Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
 
@@ -41,9 +40,6 @@ namespace UnityEngine
 			}
 
 			foreach (var b in Behaviours()) if (b.started) Send(b, "Update");
-
-			foreach (var i in invokes.ToArray())
-				if (i.due <= Time.now + Eps && invokes.Remove(i) && !i.b.destroyed) Send(i.b, i.name);
 
 			// Passes until none moves: one that waits for another goes on in the frame that the other ends.
 			for (bool moved = true; moved;)
@@ -97,7 +93,6 @@ namespace UnityEngine
 			objects.Clear();
 			doomed.Clear();
 			routines.Clear();
-			invokes.Clear();
 			touching.Clear();
 			Time.now = Time.real = Time.fixedNow = 0;
 			Time.deltaTime = 0;
@@ -272,7 +267,6 @@ namespace UnityEngine
 		public static float deltaTime { get; internal set; }
 		public static float fixedDeltaTime = 0.02f;
 		public static float timeScale = 1f;
-		public static float realtimeSinceStartup { get { return (float)real; } }
 		public static int frameCount { get; internal set; }
 	}
 
@@ -280,18 +274,17 @@ namespace UnityEngine
 	public static class Input
 	{
 		static Vector3 pos;
-		static readonly bool[] held = new bool[3], down = new bool[3], up = new bool[3];
+		static readonly bool[] down = new bool[3], up = new bool[3];
 
 		public static Vector3 mousePosition { get { return pos; } }
-		public static bool GetMouseButton(int button) { return held[button]; }
 		public static bool GetMouseButtonDown(int button) { return down[button]; }
 		public static bool GetMouseButtonUp(int button) { return up[button]; }
 
 		public static void SetMousePosition(Vector3 p) { pos = p; }
-		public static void PressMouse(int button) { held[button] = down[button] = true; }
-		public static void ReleaseMouse(int button) { held[button] = false; up[button] = true; }
+		public static void PressMouse(int button) { down[button] = true; }
+		public static void ReleaseMouse(int button) { up[button] = true; }
 
 		internal static void EndFrame() { Array.Clear(down); Array.Clear(up); }
-		internal static void Reset() { EndFrame(); Array.Clear(held); pos = Vector3.zero; }
+		internal static void Reset() { EndFrame(); pos = Vector3.zero; }
 	}
 }

@@ -1,5 +1,5 @@
 // Stand-in for Unity's GameObject, Component, Behaviour, MonoBehaviour and Transform: the scene hierarchy,
-// activation, components, SendMessage, coroutines and Invoke.
+// activation, components, SendMessage and coroutines.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -8,7 +8,6 @@ using System.Linq;
 namespace UnityEngine
 {
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum Space { World, Self }
 
 	public sealed class GameObject : Object
 	{
@@ -126,12 +125,10 @@ namespace UnityEngine
 		}
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
-		public bool CompareTag(string tag) { return this.tag == tag; }
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 
 		// A name, or a path "a/b/c" (a leading "/" means from a root); active objects only.
 		public static GameObject Find(string name)
@@ -162,7 +159,6 @@ namespace UnityEngine
 		public Transform transform { get { return go.transform; } }
 		public override string name { get { return go.name; } set { go.name = value; } }
 		public string tag { get { return go.tag; } set { go.tag = value; } }
-		public bool CompareTag(string tag) { return go.tag == tag; }
 
 		public Component GetComponent(Type type) { return go.GetComponent(type); }
 		public T GetComponent<T>() where T : Component { return go.GetComponent<T>(); }
@@ -180,7 +176,6 @@ namespace UnityEngine
 		public Renderer renderer { get { return go.renderer; } }
 		public Rigidbody rigidbody { get { return go.rigidbody; } }
 		public Collider collider { get { return go.collider; } }
-		public AudioSource audio { get { return go.audio; } }
 	}
 
 	public class Behaviour : Component
@@ -202,18 +197,6 @@ namespace UnityEngine
 			if (!gameObject.activeInHierarchy) return Engine.StartRoutine(this, null, methodName);
 			return Engine.StartRoutine(this, Engine.Invoke(this, m, value) as IEnumerator, methodName);
 		}
-		public void StopCoroutine(string methodName)
-		{
-			foreach (var c in Engine.routines) if (c.owner == this && c.name == methodName) c.done = true;
-		}
-		public void StopAllCoroutines()
-		{
-			foreach (var c in Engine.routines) if (c.owner == this) c.done = true;
-		}
-
-		public void Invoke(string methodName, float time) { Engine.invokes.Add((this, methodName, Time.now + time)); }
-		public void CancelInvoke() { Engine.invokes.RemoveAll(i => ReferenceEquals(i.b, this)); }
-		public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => ReferenceEquals(i.b, this) && i.name == methodName); }
 
 		public static void print(object message) { Debug.Log(message); }
 	}
@@ -276,7 +259,6 @@ namespace UnityEngine
 			set { localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale { get { return _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale); } }
 
 		public Vector3 TransformPoint(Vector3 p)
@@ -291,10 +273,6 @@ namespace UnityEngine
 			return new Vector3(s.x == 0 ? 0 : v.x / s.x, s.y == 0 ? 0 : v.y / s.y, s.z == 0 ? 0 : v.z / s.z);
 		}
 
-		public void Translate(Vector3 translation, Space relativeTo = Space.Self)
-		{
-			position += relativeTo == Space.World ? translation : rotation * translation;
-		}
 		// Unity 4's obsolete form: the angle is in radians, about a local axis.
 		public void RotateAroundLocal(Vector3 axis, float angle)
 		{

@@ -17,7 +17,6 @@ namespace UnityEngine
 		public static void Log(object message, Object context) { Log(message); }
 		public static void LogWarning(object message) { Log(message); }
 		public static void LogError(object message) { Log(message); }
-		public static void LogException(Exception exception) { Console.Out.WriteLine("Exception: " + exception); }
 	}
 
 	// One key a line: "int key=value", "float key=value" or "string key=value"; backslash, newline, carriage
@@ -84,9 +83,6 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) { Set(key, "int", value.ToString(CultureInfo.InvariantCulture)); }
 		public static void SetFloat(string key, float value) { Set(key, "float", value.ToString(CultureInfo.InvariantCulture)); }
 		public static void SetString(string key, string value) { Set(key, "string", value ?? ""); }
-		public static bool HasKey(string key) { return prefs.ContainsKey(key); }
-		public static void DeleteKey(string key) { prefs.Remove(key); }
-		public static void DeleteAll() { prefs.Clear(); }
 
 		public static void Save()
 		{
@@ -242,7 +238,6 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static bool isPlaying { get { return true; } }
-		public static void Quit() { }
 	}
 
 	public class YieldInstruction { }

@@ -15,7 +15,6 @@ namespace UnityEngine
 		internal bool destroyed;
 
 		public virtual string name { get { return _name; } set { _name = value; } }
-		public int GetInstanceID() { return id; }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 		public override int GetHashCode() { return id; }
 		public override bool Equals(object other) { return other is Object o ? this == o : other == null && destroyed; }
@@ -106,7 +105,6 @@ namespace UnityEngine
 		}
 
 		public static void Destroy(Object obj, float t = 0f) { if (obj != null) Engine.doomed.Add((obj, Time.now + t)); }
-		public static void DestroyImmediate(Object obj) { Engine.Kill(obj); }
 		public static void DontDestroyOnLoad(Object target) { }
 
 		public static Object FindObjectOfType(Type type)
