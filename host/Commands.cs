@@ -141,10 +141,12 @@ public static class Commands
 		{
 			if (c is UILabel l) sb.Append(" \"").Append(l.text).Append('"');
 			if (c is UISprite s) sb.Append(" [").Append(s.spriteName).Append(']');
+			if (c is UITexture tx && tx.mainTexture != null) sb.Append(" [").Append(tx.mainTexture.name).Append(']');
 			if (c is UIFilledSprite f) sb.Append(" fill=").Append(f.fillAmount.ToString("0.##", Inv));
 			if (c is UIWidget w && w.alpha < 1f) sb.Append(" alpha=").Append(w.alpha.ToString("0.##", Inv));
 			if (c is UISlider sl) sb.Append(" slider=").Append(sl.sliderValue.ToString("0.##", Inv));
 			if (c is UICheckbox b) sb.Append(b.isChecked ? " (checked)" : " (unchecked)");
+			if (c is ParticleEmitter p && p.emit) sb.Append(" (emitting)");
 			if (c is UICheckboxTowSelect b2) sb.Append(b2.isChecked ? " (checked)" : " (unchecked)");
 		}
 		output.WriteLine(sb);

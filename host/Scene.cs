@@ -186,6 +186,7 @@ public static class Scene
 		var help = Get<UIHelp>(null, "Panel Help");
 		Register(help.gameObject, "_UI/Prefeb/Panel Help");
 		help.m_helpTextrue = Get<UITexture>(help.gameObject, "Texture");
+		help.m_helpTextrue.mainTexture = Resources.Load("Help Textrue/tutorial1", typeof(Texture2D)) as Texture2D;
 		help.m_pageLabel = Label(help.gameObject, "Page Label");
 		help.m_closeButtonEL = Get<UIEventListener>(help.gameObject, "Return Button");
 		help.tutoMents = Enumerable.Range(1, 5).Select(i => Label(help.gameObject, "Ment" + i).gameObject).ToArray();
@@ -465,6 +466,7 @@ public static class Scene
 		hud.m_buyPanel = BuyPanel(go, "Buy Panel", "inGameBuy", "leaveGameBuy");
 		hud.m_buyFoxPanel = BuyPanel(go, "Buy Fox Panel", "inGameBuyFox", "leaveGameBuyFox");
 		hud.m_buyBulletPanel = BuyPanel(go, "Buy Bullet Panel", "inGameBuyBullets", "leaveGameBuyBullets");
+		hud.m_buyBulletPanel.transform.Find("Price Label").GetComponent<UILabel>().text = DataManager.Instance.bulletPrice.ToString();
 		hud.m_buySpecialPanel = BuyPanel(go, "Buy Special Panel", "inGameBuySpecial", "leaveGameBuySpecial");
 		hud.m_buyAutoPanel = BuyPanel(go, "Buy Auto Panel", "inGameBuyAuto", "leaveGameBuyAuto");
 
