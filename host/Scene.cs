@@ -39,14 +39,8 @@ public static class Scene
 		wall.tag = "backWall";
 		wall.transform.position = new Vector3(0, 1, 45);
 		wall.GetComponent<BoxCollider>().size = new Vector3(200, 50, 2);
-		for (int i = 0; i < 3; i++)
-		{
-			var wolf = Get<enemyManager>(null, "Wolf" + (i + 1), typeof(BoxCollider));
-			wolf.tag = "enemy";
-			wolf.GetComponent<BoxCollider>().size = new Vector3(2, 2, 2);
-			wolf.transform.position = new Vector3(4 * i - 4, 1, 15 + 5 * i);
-			wolf.speed = 0.5f;
-		}
+		var wolf = GameManager.Instance.wolfPrefab = Prefab("Wolf", "enemy", 2f, typeof(enemyManager));
+		wolf.GetComponent<enemyManager>().speed = 0.5f;
 
 		var root = Node(null, "UI Root");
 		var ui = Get<UIController>(null, "UI Controller");

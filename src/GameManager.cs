@@ -16,6 +16,7 @@ public class GameManager : MonoBehaviour {
 	public enum bulletOption { NULL = 0, NORMAL = 0, SHOT = 1, PIERCE = 2, DOG = 3, BOMB = 4 }
 
 	public GameObject foxPrefab;
+	public GameObject wolfPrefab;
 
 	public gameState currState = gameState.MENU;
 	public gameState preState = gameState.MENU;
@@ -117,6 +118,10 @@ public class GameManager : MonoBehaviour {
 		currLevel = 1;
 		bWolfStarted = false;
 		bDogSpecial = false;
+		foreach (enemyManager wolf in enemyManager.wolves)
+			Destroy(wolf.gameObject);
+		enemyManager.wolves.Clear();
+		callWolves();
 
 		currBulletGrade = itemSlot1;
 		currBulletOption = bulletOption.NULL;
@@ -161,6 +166,12 @@ public class GameManager : MonoBehaviour {
 
 	public void callFox () {
 		Instantiate(foxPrefab, foxPrefab.transform.position, foxPrefab.transform.rotation);
+	}
+
+	// A wave: a wolf in each lane, where the screen points (352, 240), (480, 320) and (608, 400) aim.
+	public void callWolves () {
+		for (int i = 0; i < 3; i++)
+			Instantiate(wolfPrefab, new Vector3(4 * i - 4, 1, 15 + 5 * i), wolfPrefab.transform.rotation);
 	}
 
 	public void callPetWakenInGame () {

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The player: a mouse release during GAME fires the projectile from here toward the released point
-/// (screen x, y aims at world ((x - 480) / 32, 1, y / 16)), spending a clip round or a skill round.
+/// The player: a mouse release during GAME, the showdown aside, fires the projectile from here toward the
+/// released point (screen x, y aims at world ((x - 480) / 32, 1, y / 16)), spending a clip round or a skill round.
 /// </summary>
 public class PlayerController : MonoBehaviour {
 
@@ -29,7 +29,7 @@ public class PlayerController : MonoBehaviour {
 
 	void Update () {
 		GameManager gm = GameManager.Instance;
-		if (!Input.GetMouseButtonUp(0) || gm.currState != GameManager.gameState.GAME || gm.bPopup)
+		if (!Input.GetMouseButtonUp(0) || gm.currState != GameManager.gameState.GAME || gm.bPopup || UIGameController.Instance.bRevanging)
 			return;
 
 		GameManager.bulletOption opt = gm.currBulletOption;

@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// During GAME: the wave clock (a new wave every WAVE_SECONDS) and the cool-downs of the four skills,
-/// each of which gives its slot a few rounds when it runs out (the shop's 5/2min, 5/2min, 1/3.5min,
-/// 2/5min). Outside a round both start again.
+/// During GAME, the showdown aside: the wave clock (a new wave of wolves every WAVE_SECONDS) and the
+/// cool-downs of the four skills, each of which gives its slot a few rounds when it runs out (the shop's
+/// 5/2min, 5/2min, 1/3.5min, 2/5min). Outside a round both start again.
 /// </summary>
 public class TimerScript : MonoBehaviour {
 
@@ -33,11 +33,14 @@ public class TimerScript : MonoBehaviour {
 
 	void Update () {
 		GameManager gm = GameManager.Instance;
+		if (UIGameController.Instance.bRevanging)
+			return;
 		if (gm.currState == GameManager.gameState.GAME) {
 			waveSeconds -= Time.deltaTime;
 			if (waveSeconds <= 0f) {
 				waveSeconds += WAVE_SECONDS;
 				gm.currLevel++;
+				gm.callWolves();
 				UIGameController.Instance.ChangeWaveAnimation();
 				// Every fifth wave an offer, in the game-over screen's order: the auto reload below
 				// level 3, the coin pack after that.

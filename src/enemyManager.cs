@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// A wolf: walks toward the sheep at z 0 during GAME and takes the damage that a projectile or the
-/// dogs hand over through bHit, hitDamage and hitDir.
+/// A wolf: walks toward the sheep at z 0 during GAME, the showdown aside, and takes the damage that a
+/// projectile or the dogs hand over through bHit, hitDamage and hitDir.
 /// </summary>
 public class enemyManager : MonoBehaviour {
 
@@ -50,7 +50,7 @@ public class enemyManager : MonoBehaviour {
 				return;
 			}
 		}
-		if (gm.currState == GameManager.gameState.GAME) {
+		if (gm.currState == GameManager.gameState.GAME && !UIGameController.Instance.bRevanging) {
 			Vector3 pos = transform.position;
 			pos.z -= speed * Time.deltaTime;
 			transform.position = pos;

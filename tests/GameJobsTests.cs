@@ -14,7 +14,7 @@ public class GameJobsTests : GameTest
 	static string[] Unlocked = { "int skillLevel0=1", "int skillLevel1=1", "int skillLevel2=1", "int skillLevel3=1" };
 
 	static bool Checked(string slot) => Get<UICheckbox>(H + "Slots/" + slot).isChecked;
-	static void Place(string wolf, float z) => Find(wolf).transform.position = new Vector3(0, 1, z);
+	static void Place(float z) => enemyManager.wolves[0].transform.position = new Vector3(0, 1, z);
 	void WaitFor(string path) { for (int i = 0; i < 1000 && !Shown(path); i++) Run("wait 0.02"); }
 
 	[Fact]
@@ -237,7 +237,7 @@ public class GameJobsTests : GameTest
 	{
 		Played();
 		StartRound();
-		Place("Wolf1", 0.2f);
+		Place(0.2f);
 		Run("wait 0.5");
 		const string R = H + "Revange Panel/";
 		Assert.True(Shown(H + "Revange Panel"));
@@ -261,7 +261,7 @@ public class GameJobsTests : GameTest
 		Assert.False(Shown("UI Root/Game Over"));
 
 		// A wolf left strong offers the rebirth; the store's refusal ends the round.
-		Place("Wolf2", 0.2f);
+		Place(0.2f);
 		Run("wait 0.5");
 		Assert.True(Shown(H + "Revange Panel"));
 		Assert.Equal(1f, Get<UISlider>(R + "Progress Bar").sliderValue);
@@ -345,7 +345,7 @@ public class GameJobsTests : GameTest
 		ScoreManager.Instance.CheckCombo(true, 2000, 0);
 		Gm.p_hitWolfNum.Value = 7;
 		Gm.p_saveSheep.Value = 2;
-		Place("Wolf1", 0.2f);
+		Place(0.2f);
 		WaitFor("UI Root/Game Over");
 		const string O = "UI Root/Game Over/";
 		Assert.Equal("0", Text(O + "Game Result/Score Count"));
@@ -383,6 +383,10 @@ public class GameJobsTests : GameTest
 		Assert.True(Shown("UI Root/Lobby"));
 		Assert.False(Shown("UI Root/Game Over"));
 		Assert.Equal(GameManager.gameState.MENU, Gm.currState);
+
+		// A second round starts with a fresh wolf in each lane, none left from the first.
+		StartRound();
+		Assert.Equal(3, enemyManager.wolves.Count);
 	}
 
 	[Fact]
@@ -390,7 +394,8 @@ public class GameJobsTests : GameTest
 	{
 		Played("int foxCount=1", "int skillLevel3=1", "int skillCount3=1");
 		StartRound();
-		var wolf2 = Get<enemyManager>("Wolf2");
+		var wolves = enemyManager.wolves.ToArray();
+		var wolf2 = wolves[1];
 		Run("shoot 480 320", "wait 0.6");
 		Assert.Equal(100f - 70f * 1.01f, wolf2.health, 3);
 		Assert.NotNull(Find("Effect Hit(Clone)"));
@@ -411,7 +416,7 @@ public class GameJobsTests : GameTest
 		Assert.Equal(0, ScoreManager.Instance.GetComboCount());
 		Assert.Null(Find("Bullet(Clone)"));
 
-		var wolf3 = Get<enemyManager>("Wolf3");
+		var wolf3 = wolves[2];
 		wolf3.bCanHit = false;
 		Run("shoot 608 400", "wait 0.6");
 		Assert.NotNull(Find("Effect Miss(Clone)"));
@@ -420,7 +425,7 @@ public class GameJobsTests : GameTest
 		// The last bomb: its blast kills, then SkillCountCheck goes back to the stone.
 		Run("tap " + H + "Slots/Slot4", "shoot 352 240", "wait 1");
 		Assert.NotNull(Find("Effect Bomb(Clone)"));
-		Assert.Equal(enemyManager.state.HITED, Get<enemyManager>("Wolf1").currState);
+		Assert.Equal(enemyManager.state.HITED, wolves[0].currState);
 		Assert.Equal(0, Gm.bulletCounts[4]);
 		Assert.Equal(GameManager.bulletOption.NULL, Gm.currBulletOption);
 		Assert.True(Checked("Stone") && !Checked("Slot4"));
@@ -567,7 +572,7 @@ public class GameJobsTests : GameTest
 	{
 		Played(saved);
 		StartRound();
-		Place("Wolf1", 0.2f);
+		Place(0.2f);
 		WaitFor("UI Root/Game Over");
 		Run("wait 4", "tap UI Root/Game Over/High Score/Buy Button");
 		Assert.Equal(product, Phone.Requests.Last());

@@ -29,7 +29,7 @@ public class RulesTests : GameTest
 	// The wolves stand still and the next wave is the fifth, whose offer opens when it comes.
 	void FifthWave()
 	{
-		foreach (var w in new[] { "Wolf1", "Wolf2", "Wolf3" }) Get<enemyManager>(w).speed = 0;
+		foreach (var w in enemyManager.wolves) w.speed = 0;
 		Gm.currLevel = 4;
 		Run("wait 30");
 	}
@@ -386,7 +386,7 @@ public class RulesTests : GameTest
 	{
 		Played();
 		StartRound();
-		Find("Wolf1").transform.position = new Vector3(-4, 1, 0.02f);
+		enemyManager.wolves[0].transform.position = new Vector3(-4, 1, 0.02f);
 		Run("wait 0.1");
 		Assert.True(Shown(Hud + "Revange Panel"));
 		for (int i = 0; i < taps; i++) Run("tap " + Hud + "Revange Panel/" + (i % 2 == 0 ? "leftHand" : "rightHand"));
