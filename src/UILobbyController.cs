@@ -233,7 +233,7 @@ public class UILobbyController : MonoBehaviour {
     int giftIndex = 0;
     void Update(){
         // Once all three gifts are bought, the gift button and its halo are hidden every frame.
-        // The animation below also stops, because FixedUpdate returns early on the same condition.
+        // The animation below also stops, because FixedUpdate resets its count on the same condition.
         if (DataManager.Instance.hasGotGift1 && DataManager.Instance.hasGotGift2 && DataManager.Instance.hasGotGift3) {
             NGUITools.SetActive(m_giftButton, false);
             // m_giftButton is set inactive on the line above. FindChild still finds the inactive
@@ -252,7 +252,6 @@ public class UILobbyController : MonoBehaviour {
             NGUITools.SetActive(m_giftButton, false);
             NGUITools.SetActive(m_giftButton.transform.FindChild("holo").gameObject, false);
             giftAnimCount = 0;
-            return;
         }
         giftAnimCount++;
         if (giftAnimCount > 5) {

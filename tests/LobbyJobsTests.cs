@@ -184,6 +184,11 @@ public class LobbyJobsTests : GameTest
 		Assert.Equal(new[] { "InAppBySlingshot30", "InAppPurchaseC03" }, Phone.Requests);
 		Assert.Equal(5, Dm.m_numSlingshot.Value);
 		Assert.Equal(0, Dm.myMoney.Value);
+
+		// With all three gifts bought the notice hides all the same.
+		Played("int myMoney=0", "int hasGotGift1=1", "int hasGotGift2=1", "int hasGotGift3=1");
+		Run("tap " + Shop + "Upgrade/Upgrade Button", "wait 1.7");
+		Assert.False(Shown(InApp + "LackLabel"));
 	}
 
 	[Fact]
