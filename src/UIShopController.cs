@@ -1119,10 +1119,13 @@ public class UIShopController : MonoBehaviour {
             m_skillUpgradePanel.transform.FindChild("item").GetComponent<UISlicedSprite>().spriteName = "auto";
             int autolv = DataManager.Instance.clipLevel;
             m_skillUpgradePanel.transform.FindChild("Level").GetComponent<UILabel>().text = "Lv " + autolv;
-            // Shown for every level below 5; the level-5 branch hides them again.
+            // The coin price shows below level 5 (the level-5 branch hides it); the buy price never shows.
             NGUITools.SetActive(m_skillUpgradePanel.transform.FindChild("upButton").gameObject, true);
             NGUITools.SetActive(m_skillUpgradePanel.transform.FindChild("CoinSprite1").gameObject, true);
             NGUITools.SetActive(m_skillUpgradePanel.transform.FindChild("Price Label1").gameObject, true);
+            NGUITools.SetActive(m_skillUpgradePanel.transform.FindChild("buyButton").gameObject, false);
+            NGUITools.SetActive(m_skillUpgradePanel.transform.FindChild("CoinSprite2").gameObject, false);
+            NGUITools.SetActive(m_skillUpgradePanel.transform.FindChild("Price Label2").gameObject, false);
             // Clip level 0 gets its own description text. The price is still skillUpgradeMoney[4,
             // 0].
             if (autolv == 0)

@@ -287,6 +287,7 @@ public class LobbyJobsTests : GameTest
 		Run("tap " + Panel + "/Close Button", "tap " + Shop + "Boosts/Boost5/Arrow");
 		Assert.Equal("auto", Sprite(Panel + "/item"));
 		Assert.Equal("1000", Text(Panel + "/Price Label1"));
+		Assert.All(new[] { "/buyButton", "/CoinSprite2", "/Price Label2" }, c => Assert.False(Shown(Panel + c), c));
 		Run("tap " + Panel + "/upButton");
 		Assert.Equal(3000, Dm.myMoney.Value);
 		Assert.Equal(1, Dm.clipLevel);
