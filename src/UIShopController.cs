@@ -588,6 +588,8 @@ public class UIShopController : MonoBehaviour {
         ProtectType[] freeCounts = { DataManager.Instance.m_curMultiCount, DataManager.Instance.m_curDogCount, DataManager.Instance.m_curPierceCount, DataManager.Instance.m_curBombCount };
         if (boost > 0)
             CheckChooseBoosts(boost, go.GetComponent<UICheckboxTowSelect>().isChecked && freeCounts[boost - 1].Value > 0);
+        // The lobby's mini slots show the option of the boost in each choose slot.
+        GameManager.bulletOption[] options = { GameManager.bulletOption.NULL, GameManager.bulletOption.SHOT, GameManager.bulletOption.DOG, GameManager.bulletOption.PIERCE, GameManager.bulletOption.BOMB };
 
         // A newly checked boost goes into the first empty slot. When both slots are full the boost
         // stays checked but gets no slot.
@@ -598,11 +600,13 @@ public class UIShopController : MonoBehaviour {
                 print(go.GetComponent<UICheckboxTowSelect>().checkSprite.spriteName.ToString());
                 chooseSlot1.GetComponent<UICheckbox>().isChecked = true;
                 chooseSlot1.GetComponent<UICheckbox>().checkSprite.spriteName = chooseBoostName;
+                GameManager.Instance.activeSlot1 = options[boost];
             }
             else if (chooseSlot2.GetComponent<UICheckbox>().isChecked == false)
             {
                 chooseSlot2.GetComponent<UICheckbox>().isChecked = true;
                 chooseSlot2.GetComponent<UICheckbox>().checkSprite.spriteName = chooseBoostName;
+                GameManager.Instance.activeSlot2 = options[boost];
             }
         }
         else
@@ -614,10 +618,12 @@ public class UIShopController : MonoBehaviour {
                 if (chooseSlot1.GetComponent<UICheckbox>().isChecked == true && chooseSlot1.GetComponent<UICheckbox>().checkSprite.spriteName == chooseBoostName)
                 {
                     chooseSlot1.GetComponent<UICheckbox>().isChecked = false;
+                    GameManager.Instance.activeSlot1 = GameManager.bulletOption.NULL;
                 }
                 else if (chooseSlot2.GetComponent<UICheckbox>().isChecked == true && chooseSlot2.GetComponent<UICheckbox>().checkSprite.spriteName == chooseBoostName)
                 {
                     chooseSlot2.GetComponent<UICheckbox>().isChecked = false;
+                    GameManager.Instance.activeSlot2 = GameManager.bulletOption.NULL;
                 }
             }
         }

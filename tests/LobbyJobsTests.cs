@@ -305,11 +305,13 @@ public class LobbyJobsTests : GameTest
 		Assert.True(Get<UICheckboxTowSelect>(Shop + "Boosts/Boost1").isChecked);
 		Assert.True(Checked(Slot1));
 		Assert.Equal("skill_shot", Sprite(Slot1 + "/Checkmark"));
+		Assert.Equal("skill_shot", Sprite(L + "Right Panel/Equip1"));
 		Assert.Equal(0, Dm.CurEquipPrice);
 
 		Run("tap " + Shop + "Boosts/Boost2");
 		Assert.True(Checked(Slot2));
 		Assert.Equal("skill_dog", Sprite(Slot2 + "/Checkmark"));
+		Assert.Equal("skill_dog", Sprite(L + "Right Panel/Equip2"));
 		Assert.Equal(500, Dm.CurEquipPrice);
 
 		// Tapping the slot takes the boost out again.
@@ -318,6 +320,9 @@ public class LobbyJobsTests : GameTest
 		Assert.False(Get<UICheckboxTowSelect>(Shop + "Boosts/Boost2").isChecked);
 		Assert.Equal(0, Dm.CurEquipPrice);
 		Assert.Equal(1, UIShopController.mChooseCheckCount);
+		// A boost tapped in and out again leaves its mini slot empty.
+		Run("tap " + Shop + "Boosts/Boost2", "tap " + Shop + "Boosts/Boost2");
+		Assert.Equal("bullet_button1", Sprite(L + "Right Panel/Equip2"));
 
 		StartRound();
 		Assert.Equal(0, Dm.m_curMultiCount.Value);
