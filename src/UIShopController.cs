@@ -588,6 +588,8 @@ public class UIShopController : MonoBehaviour {
         ProtectType[] freeCounts = { DataManager.Instance.m_curMultiCount, DataManager.Instance.m_curDogCount, DataManager.Instance.m_curPierceCount, DataManager.Instance.m_curBombCount };
         if (boost > 0)
             CheckChooseBoosts(boost, go.GetComponent<UICheckboxTowSelect>().isChecked && freeCounts[boost - 1].Value > 0);
+        // The lobby's mini slots show the option of the boost in each choose slot.
+        GameManager.bulletOption[] options = { GameManager.bulletOption.NULL, GameManager.bulletOption.SHOT, GameManager.bulletOption.DOG, GameManager.bulletOption.PIERCE, GameManager.bulletOption.BOMB };
 
         // A newly checked boost goes into the first empty slot. When both slots are full the boost
         // stays checked but gets no slot.
@@ -598,11 +600,13 @@ public class UIShopController : MonoBehaviour {
                 print(go.GetComponent<UICheckboxTowSelect>().checkSprite.spriteName.ToString());
                 chooseSlot1.GetComponent<UICheckbox>().isChecked = true;
                 chooseSlot1.GetComponent<UICheckbox>().checkSprite.spriteName = chooseBoostName;
+                GameManager.Instance.activeSlot1 = options[boost];
             }
             else if (chooseSlot2.GetComponent<UICheckbox>().isChecked == false)
             {
                 chooseSlot2.GetComponent<UICheckbox>().isChecked = true;
                 chooseSlot2.GetComponent<UICheckbox>().checkSprite.spriteName = chooseBoostName;
+                GameManager.Instance.activeSlot2 = options[boost];
             }
         }
         else
@@ -614,10 +618,12 @@ public class UIShopController : MonoBehaviour {
                 if (chooseSlot1.GetComponent<UICheckbox>().isChecked == true && chooseSlot1.GetComponent<UICheckbox>().checkSprite.spriteName == chooseBoostName)
                 {
                     chooseSlot1.GetComponent<UICheckbox>().isChecked = false;
+                    GameManager.Instance.activeSlot1 = GameManager.bulletOption.NULL;
                 }
                 else if (chooseSlot2.GetComponent<UICheckbox>().isChecked == true && chooseSlot2.GetComponent<UICheckbox>().checkSprite.spriteName == chooseBoostName)
                 {
                     chooseSlot2.GetComponent<UICheckbox>().isChecked = false;
+                    GameManager.Instance.activeSlot2 = GameManager.bulletOption.NULL;
                 }
             }
         }
@@ -1119,10 +1125,13 @@ public class UIShopController : MonoBehaviour {
             m_skillUpgradePanel.transform.FindChild("item").GetComponent<UISlicedSprite>().spriteName = "auto";
             int autolv = DataManager.Instance.clipLevel;
             m_skillUpgradePanel.transform.FindChild("Level").GetComponent<UILabel>().text = "Lv " + autolv;
-            // Shown for every level below 5; the level-5 branch hides them again.
+            // The coin price shows below level 5 (the level-5 branch hides it); the buy price never shows.
             NGUITools.SetActive(m_skillUpgradePanel.transform.FindChild("upButton").gameObject, true);
             NGUITools.SetActive(m_skillUpgradePanel.transform.FindChild("CoinSprite1").gameObject, true);
             NGUITools.SetActive(m_skillUpgradePanel.transform.FindChild("Price Label1").gameObject, true);
+            NGUITools.SetActive(m_skillUpgradePanel.transform.FindChild("buyButton").gameObject, false);
+            NGUITools.SetActive(m_skillUpgradePanel.transform.FindChild("CoinSprite2").gameObject, false);
+            NGUITools.SetActive(m_skillUpgradePanel.transform.FindChild("Price Label2").gameObject, false);
             // Clip level 0 gets its own description text. The price is still skillUpgradeMoney[4,
             // 0].
             if (autolv == 0)

@@ -184,6 +184,11 @@ public class LobbyJobsTests : GameTest
 		Assert.Equal(new[] { "InAppBySlingshot30", "InAppPurchaseC03" }, Phone.Requests);
 		Assert.Equal(5, Dm.m_numSlingshot.Value);
 		Assert.Equal(0, Dm.myMoney.Value);
+
+		// With all three gifts bought the notice hides all the same.
+		Played("int myMoney=0", "int hasGotGift1=1", "int hasGotGift2=1", "int hasGotGift3=1");
+		Run("tap " + Shop + "Upgrade/Upgrade Button", "wait 1.7");
+		Assert.False(Shown(InApp + "LackLabel"));
 	}
 
 	[Fact]
@@ -282,6 +287,7 @@ public class LobbyJobsTests : GameTest
 		Run("tap " + Panel + "/Close Button", "tap " + Shop + "Boosts/Boost5/Arrow");
 		Assert.Equal("auto", Sprite(Panel + "/item"));
 		Assert.Equal("1000", Text(Panel + "/Price Label1"));
+		Assert.All(new[] { "/buyButton", "/CoinSprite2", "/Price Label2" }, c => Assert.False(Shown(Panel + c), c));
 		Run("tap " + Panel + "/upButton");
 		Assert.Equal(3000, Dm.myMoney.Value);
 		Assert.Equal(1, Dm.clipLevel);
@@ -299,11 +305,13 @@ public class LobbyJobsTests : GameTest
 		Assert.True(Get<UICheckboxTowSelect>(Shop + "Boosts/Boost1").isChecked);
 		Assert.True(Checked(Slot1));
 		Assert.Equal("skill_shot", Sprite(Slot1 + "/Checkmark"));
+		Assert.Equal("skill_shot", Sprite(L + "Right Panel/Equip1"));
 		Assert.Equal(0, Dm.CurEquipPrice);
 
 		Run("tap " + Shop + "Boosts/Boost2");
 		Assert.True(Checked(Slot2));
 		Assert.Equal("skill_dog", Sprite(Slot2 + "/Checkmark"));
+		Assert.Equal("skill_dog", Sprite(L + "Right Panel/Equip2"));
 		Assert.Equal(500, Dm.CurEquipPrice);
 
 		// Tapping the slot takes the boost out again.
@@ -312,6 +320,9 @@ public class LobbyJobsTests : GameTest
 		Assert.False(Get<UICheckboxTowSelect>(Shop + "Boosts/Boost2").isChecked);
 		Assert.Equal(0, Dm.CurEquipPrice);
 		Assert.Equal(1, UIShopController.mChooseCheckCount);
+		// A boost tapped in and out again leaves its mini slot empty.
+		Run("tap " + Shop + "Boosts/Boost2", "tap " + Shop + "Boosts/Boost2");
+		Assert.Equal("bullet_button1", Sprite(L + "Right Panel/Equip2"));
 
 		StartRound();
 		Assert.Equal(0, Dm.m_curMultiCount.Value);
