@@ -91,8 +91,8 @@ public class BulletManager : MonoBehaviour {
 
 		if(bulletOption == GameManager.bulletOption.BOMB) {
 			// A bomb goes off once when it reaches the target depth, or on the next frame after it
-			// hits an enemy; bBang keeps the depth check from firing again.
-			if( (thisTransform.position.z >= bombTargetPos.z && bBang == false) || bBombHit == true) {
+			// hits an enemy; bBang keeps it from going off again.
+			if( (thisTransform.position.z >= bombTargetPos.z || bBombHit == true) && bBang == false) {
 				if(GameManager.Instance.currBulletGrade == GameManager.bulletGrade.WEIGHT){
 					thisTransform.GetChild(0).renderer.enabled = false;	// 폭탄 렌더링 끔!
 				}

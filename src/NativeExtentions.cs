@@ -579,6 +579,8 @@ public class NativeExtention : MonoBehaviour {
 			DataManager.Instance.clipLevel=3;
 			if(GameManager.Instance.currState!=GameManager.gameState.GAMEOVER)
 			UIGameController.Instance.refillBullets();
+			else
+			UIGameOverController.Instance.buyRecComplete();
 				break;
 		}
 
@@ -591,6 +593,8 @@ public class NativeExtention : MonoBehaviour {
 			if(GameManager.Instance.currState==GameManager.gameState.PAUSE)
 			UIGameController.Instance.Resume();
 		}
+		if(GameManager.Instance.currState==GameManager.gameState.GAMEOVER)
+		NGUITools.SetActive(UIGameOverController.Instance.m_buyButton, true);
 		
 		
 		switch (result) {

@@ -650,7 +650,7 @@ public class UIGameController : MonoBehaviour
         else if (ach == gameAchievements.achKillWolf10000)
         {
             m_achievement.transform.FindChild("LabelTitle").GetComponent<UILabel>().text = "成就: 杀破狼";
-            m_achievement.transform.FindChild("LabelDescription").GetComponent<UILabel>().text = "累计杀死10000只狼, 奖励1000金";
+            m_achievement.transform.FindChild("LabelDescription").GetComponent<UILabel>().text = "累计杀死10000只狼, 奖励2500金";
             m_achievement.transform.FindChild("icon").GetComponent<UISlicedSprite>().spriteName = "kill";
         }
         else if (ach == gameAchievements.achKillFox100)
@@ -1272,6 +1272,7 @@ public class UIGameController : MonoBehaviour
         // left unchanged and sound is not muted.
         Time.timeScale = 0.0f;
         NGUITools.SetActive(m_buySpecialPanel, true);
+        buyPanelOn = true;
         GameManager.Instance.currState = GameManager.gameState.PAUSE;
 
         if(GameManager.moneySystem == 0)
@@ -1299,6 +1300,7 @@ public class UIGameController : MonoBehaviour
         bShowBuyPanel = true;
         Time.timeScale = 0.0f;
         NGUITools.SetActive(m_buyAutoPanel, true);
+        buyPanelOn = true;
         GameManager.Instance.currState = GameManager.gameState.PAUSE;
 				
 		if(GameManager.moneySystem == 0)
@@ -1381,6 +1383,7 @@ public class UIGameController : MonoBehaviour
         {
             return;
         }
+        this.Resume();
 
         // GameCount is incremented on leaving. While it is still 0, ShowHelpPanel treats the
         // session as the first game and opens help.
@@ -1396,7 +1399,7 @@ public class UIGameController : MonoBehaviour
         
         // The lobby music swap is delayed 0.5s with WaitForSeconds. WaitForSeconds uses scaled
         // time, so it needs timeScale above 0 to complete.
-        StartCoroutine(MainSoundPlay());
+        SoundManager.Instance.StartCoroutine(MainSoundPlay());
     }
 
     IEnumerator MainSoundPlay()
@@ -1560,13 +1563,15 @@ public class UIGameController : MonoBehaviour
         if (bShowBuyPanel)
             return;
         bShowBuyPanel = true;
+        buyPanelOn = true;
         Time.timeScale = 0.0f;
         int cost = DataManager.Instance.bulletPrice;
         // If the player has enough money the coin refill panel is shown. If not, the special
-        // purchase panel is offered in its place, and only that branch sets the PAUSE state.
+        // purchase panel is offered in its place. Either branch sets the PAUSE state.
         if (DataManager.Instance.myMoney.Value - cost >= 0)
         {
             NGUITools.SetActive(m_buyBulletPanel, true);
+            GameManager.Instance.currState = GameManager.gameState.PAUSE;
             m_buyBulletPanel.transform.FindChild("item").GetComponent<UISlicedSprite>().spriteName = m_bulletSpriteNames[(int)m_stoneSpriteName];
         }
         else

@@ -202,14 +202,13 @@ public class UIGameOverController : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Both percents are 0..100. If the new percent is not above the old one, a level was crossed:
-	/// the bar fills to 100, then refills from 0 to a_curPercent.
+	/// Both percents are 0..100. If a level was gained, the bar fills to 100, then refills from 0 to
+	/// a_curPercent; otherwise it fills from the old percent to the new one.
 	/// </summary>
 	IEnumerator SetLevelLabel(int prevPercent, int a_curPercent) {
 		int curPercent = 0;
 		// Going from nonzero to exactly 0 means the bar landed on a full level, so the fill target
-		// becomes 100; curPercent only matters in the first branch, which needs prevPercent below
-		// a_curPercent.
+		// becomes 100; curPercent only matters in the first branch, taken without a level-up.
 		if(prevPercent != 0 && a_curPercent == 0){
 			curPercent = 100;
 		}
@@ -225,7 +224,7 @@ public class UIGameOverController : MonoBehaviour {
 		yield return new WaitForSeconds(0.3f);
 		
 		// 퍼센테이지 상승
-		if(prevPercent < a_curPercent){
+		if(UIController.Instance.m_prevLevel >= DataManager.Instance.gameLevel.Value){
 			for(int i = 0; i < 50; i++) {
 	            m_levelPercentCountLabel.text = ((int)(prevPercent + (curPercent - prevPercent) * i * 0.02f)).ToString() + "%";
 				m_levelSlider.sliderValue = (prevPercent + (curPercent - prevPercent) * i * 0.02f) * 0.01f;
@@ -272,7 +271,7 @@ public class UIGameOverController : MonoBehaviour {
 		}
 		
 		// 한바퀴 돈 뒤 남은 퍼센테이지 상승
-		if(prevPercent >= a_curPercent){
+		if(UIController.Instance.m_prevLevel < DataManager.Instance.gameLevel.Value){
 			for(int i = 0; i < 50; i++) {
 	            m_levelPercentCountLabel.text = ((int)(a_curPercent * i * 0.02f)).ToString() + "%";
 				m_levelSlider.sliderValue = a_curPercent * i * 0.02f * 0.01f;
