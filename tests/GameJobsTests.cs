@@ -143,6 +143,11 @@ public class GameJobsTests : GameTest
 		Run("shoot 480 320");
 		Assert.True(Shown(H + "Buy Bullet Panel"));
 		Assert.Equal("bullet_1", Sprite(H + "Buy Bullet Panel/item"));
+		// The round stays held under it, also through the app going away and back; pause is refused.
+		Run("pause", "resume", "tap " + H + "Pause Button");
+		Assert.Equal(GameManager.gameState.PAUSE, Gm.currState);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.False(Shown(H + "Pause Panel"));
 		Run("tap " + H + "Buy Bullet Panel/Buy Button");
 		Assert.False(Shown(H + "Buy Bullet Panel"));
 		Assert.Equal(100, Dm.myMoney.Value);
@@ -212,6 +217,12 @@ public class GameJobsTests : GameTest
 		Assert.Equal(GameManager.gameState.MENU, Gm.currState);
 		Assert.Equal(2, Dm.GameCount);
 		Assert.Equal(140, Dm.myMoney.Value);
+		// The lobby music comes back after half a second; the next round starts without the pause menu.
+		Run("wait 0.6");
+		var music = Find("Sound Manager").GetComponents<AudioSource>();
+		Assert.True(music[(int)SoundManager.BGMLIST.INTRO].isPlaying && !music[(int)SoundManager.BGMLIST.INGAME].isPlaying);
+		StartRound();
+		Assert.False(Shown(H + "Pause Panel"));
 	}
 
 	[Fact]
@@ -558,19 +569,24 @@ public class GameJobsTests : GameTest
 		}
 	}
 
-	// Rule: a purchase that the store refuses on the game-over screen leaves the round over (no shots, no walking
-	// wolves); the recommended auto reload (new players) and the coin pack (everything else owned) both go there.
+	// Rule: a purchase on the game-over screen leaves the round over (no shots, no walking wolves); the recommended
+	// auto reload (new players) and the coin pack (everything else owned) both go there. A refusal gives the Buy
+	// Button back; the auto reload paid shows as bought.
 	[Theory]
-	[InlineData("InAppBuyAuto", "int clipLevel=0")]
-	[InlineData("InAppPurchaseC03", "int clipLevel=3", "int weaponUnlock5=1", "int numSlingshot=9999")]
-	public void Rule_RefusedPurchaseOnGameOverKeepsRoundOver(string product, params string[] saved)
+	[InlineData(false, "InAppBuyAuto", "int clipLevel=0")]
+	[InlineData(false, "InAppPurchaseC03", "int clipLevel=3", "int weaponUnlock5=1", "int numSlingshot=9999")]
+	[InlineData(true, "InAppBuyAuto", "int clipLevel=0")]
+	public void Rule_PurchaseOnGameOverKeepsRoundOver(bool paid, string product, params string[] saved)
 	{
 		Played(saved);
 		StartRound();
 		Place("Wolf1", 0.2f);
 		WaitFor("UI Root/Game Over");
+		Phone.AnswerPaid = paid;
 		Run("wait 4", "tap UI Root/Game Over/High Score/Buy Button");
 		Assert.Equal(product, Phone.Requests.Last());
+		Assert.True(Shown("UI Root/Game Over/High Score/Buy Button"));
+		Assert.Equal(paid ? "已购买" : "购买", Text("UI Root/Game Over/High Score/Buy Button/Label"));
 		int clip = Gm.clipCounts;
 		Run("shoot 480 320", "wait 0.5");
 		Assert.Equal(GameManager.gameState.GAMEOVER, Gm.currState);

@@ -61,8 +61,8 @@ public class RulesTests : GameTest
 		Assert.All(Bullets(), b => Assert.Equal(power, b.bulletPower, 2));
 	}
 
-	// A projectile on a wolf: NORMAL is destroyed there, PIERCE passes through, BOMB goes off and its blast takes all
-	// three wolves, SHOT marks its two siblings as hit so that they keep the combo.
+	// A projectile on a wolf: NORMAL is destroyed there, PIERCE passes through, BOMB goes off once and its blast takes
+	// all three wolves, SHOT marks its two siblings as hit so that they keep the combo.
 	[Theory]
 	[InlineData(Opt.NORMAL, "480 320", 0, 0, false)]
 	[InlineData(Opt.PIERCE, "480 320", 1, 0, false)]
@@ -82,6 +82,7 @@ public class RulesTests : GameTest
 		Assert.Equal(flying, Bullets().Length);
 		Assert.All(Bullets(), b => Assert.Equal(marked, b.bShotBulletHitCheck));
 		Assert.Equal(kills, Gm.p_hitWolfNum.Value);
+		Assert.Equal(option == Opt.BOMB ? 1 : 0, Run("show").Split('\n').Count(l => l.Trim() == "Effect Bomb(Clone)"));
 	}
 
 	// The login streak: a first launch is day 1, the next day adds one, a gap starts again at 1, a second launch the
@@ -131,12 +132,12 @@ public class RulesTests : GameTest
 
 	// checkAchievements flags the first achievement due, one a frame, and shows its banner: 1000/5000 sheep and
 	// 2000/10000 wolves in all, 200/500/800 wolves in a round (800: mend 1), 50/100/200 sheep in a round, 100 foxes,
-	// 100 dog packs. Two due in the last branch flag only the first (mend 2).
+	// 100 dog packs. Two due in the last branch flag only the first (mend 2). The 10,000 wolves' banner names 2500.
 	[Theory]
 	[InlineData("rescueTotal=1000", 0, 0, "AchievementRescue1000", "成就: 羊羊守卫者")]
 	[InlineData("rescueTotal=5000;AchievementRescue1000=2", 0, 0, "AchievementRescue5000", "成就: 羊羊拯救者")]
 	[InlineData("killWolfTotal=2000", 0, 0, "AchievementKillWolf2000", "成就:  恶狼狩猎者")]
-	[InlineData("killWolfTotal=10000;AchievementKillWolf2000=2", 0, 0, "AchievementKillWolf10000", "成就: 杀破狼")]
+	[InlineData("killWolfTotal=10000;AchievementKillWolf2000=2", 0, 0, "AchievementKillWolf10000", "成就: 杀破狼", "累计杀死10000只狼, 奖励2500金")]
 	[InlineData("", 200, 0, "AchievementKillWolfSingle200", " 成就: 一只也别想跑")]
 	[InlineData("AchievementKillWolfSingle200=2", 500, 0, "AchievementKillWolfSingle500", "成就: 束手就擒")]
 	[InlineData("AchievementKillWolfSingle200=2;AchievementKillWolfSingle500=2", 800, 0, "AchievementKillWolfSingle800", "成就: 大开杀戒")]
@@ -146,7 +147,7 @@ public class RulesTests : GameTest
 	[InlineData("AchievementRescueSingle50=2;AchievementRescueSingle100=2", 0, 200, "AchievementRescueSingle200", "成就: 上帝之手")]
 	[InlineData("killFoxTotal=100;dogSpecialTotal=100", 0, 0, "AchievementKillFox100", "成就: 夺宝奇兵")]
 	[InlineData("dogSpecialTotal=100", 0, 0, "AchievementDogAttack100", "成就: 狗群领袖")]
-	public void Rule_Achievements(string saved, int wolves, int sheep, string flag, string title)
+	public void Rule_Achievements(string saved, int wolves, int sheep, string flag, string title, string description = null)
 	{
 		Played(Ints(saved));
 		StartRound();
@@ -157,12 +158,14 @@ public class RulesTests : GameTest
 		Assert.Equal(flag == null ? new string[0] : new[] { flag }, flagged);
 		Assert.Equal(title != null, Shown(Hud + "Achievement"));
 		if (title != null) Assert.Equal(title, Text(Hud + "Achievement/LabelTitle"));
+		if (description != null) Assert.Equal(description, Text(Hud + "Achievement/LabelDescription"));
 	}
 
-	// The game-over level bar: a gain within the level fills from the old percent to the new; a level crossed fills
+	// The game-over level bar: within the level it moves from the old percent to the new only; a level crossed fills
 	// to 100 %, shows the new level, refills the slingshots and fills again from 0, also when it lands on exactly 0 %.
 	[Theory]
 	[InlineData(20, 50, "Lv. 3", 50, 2)]
+	[InlineData(40, 40, "Lv. 3", 40, 2)]
 	[InlineData(80, 130, "Lv. 4", 30, 5)]
 	[InlineData(50, 100, "Lv. 4", 0, 5)]
 	public void Rule_GameOverLevelBar(int savedExp, int exp, string level, int percent, int slingshots)
@@ -433,7 +436,7 @@ public class RulesTests : GameTest
 	}
 
 	// Every fifth wave offers the auto reload below level 3, its price written into the auto panel (mend 3), and
-	// the coin pack from level 3; either pauses the round.
+	// the coin pack from level 3; either pauses the round and holds off the pause menu and the way back.
 	[Theory]
 	[InlineData(0, "Buy Auto Panel", "6")]
 	[InlineData(3, "Buy Special Panel", "15")]
@@ -447,6 +450,10 @@ public class RulesTests : GameTest
 		Assert.Equal("diamond", Sprite(Hud + panel + "/CoinSprite"));
 		Assert.Equal(State.PAUSE, Gm.currState);
 		Assert.Equal(0f, Time.timeScale);
+		Run("tap " + Hud + "Pause Button");
+		Assert.False(Shown(Hud + "Pause Panel"));
+		Run("send UI Root/Game BackMain");
+		Assert.True(Shown(Hud + panel));
 	}
 
 	// After a refill or a fox asked of the store (refused here), the base-ammo refill (coins enough or not: the
