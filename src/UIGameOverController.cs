@@ -505,7 +505,7 @@ public class UIGameOverController : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Hides both buttons until buyRecComplete shows the buy button again, which prevents a second
+	/// Hides both buttons until buyRecComplete or a refusal shows the buy button again, which prevents a second
 	/// tap while a purchase is pending.
 	/// </summary>
 	public void buyRecommandGoods(){
