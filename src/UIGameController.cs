@@ -1384,6 +1384,9 @@ public class UIGameController : MonoBehaviour
             return;
         }
         this.Resume();
+        // Leaving ends a final-wolf showdown, as its own outcome does.
+        NGUITools.SetActive(m_RevangePanel, false);
+        bRevanging = false;
 
         // GameCount is incremented on leaving. While it is still 0, ShowHelpPanel treats the
         // session as the first game and opens help.

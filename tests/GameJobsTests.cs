@@ -211,6 +211,10 @@ public class GameJobsTests : GameTest
 		Assert.True(Shown("UI Root/Game"));
 		Run("tap " + H + "Buy Panel/Leave Button");
 
+		// Leaving during the final-wolf showdown ends it: the next round's wolves walk and its shots fire.
+		Place(0.2f);
+		Run("wait 0.5");
+		Assert.True(Shown(H + "Revange Panel"));
 		Run("tap " + H + "Pause Button", "tap " + H + "Pause Panel/Main Button", "wait 0.02");
 		Assert.True(Shown("UI Root/Lobby"));
 		Assert.False(Shown("UI Root/Game"));
@@ -223,6 +227,11 @@ public class GameJobsTests : GameTest
 		Assert.True(music[(int)SoundManager.BGMLIST.INTRO].isPlaying && !music[(int)SoundManager.BGMLIST.INGAME].isPlaying);
 		StartRound();
 		Assert.False(Shown(H + "Pause Panel"));
+		Assert.False(Shown(H + "Revange Panel"));
+		float z = enemyManager.wolves[0].transform.position.z;
+		Run("shoot 100 600", "wait 0.5");
+		Assert.True(enemyManager.wolves[0].transform.position.z < z);
+		Assert.Equal("5", Text(H + "Slots/Stone/Clip"));
 	}
 
 	[Fact]
