@@ -146,6 +146,7 @@ public static class Commands
 			if (c is UIWidget w && w.alpha < 1f) sb.Append(" alpha=").Append(w.alpha.ToString("0.##", Inv));
 			if (c is UISlider sl) sb.Append(" slider=").Append(sl.sliderValue.ToString("0.##", Inv));
 			if (c is UICheckbox b) sb.Append(b.isChecked ? " (checked)" : " (unchecked)");
+			if (c is UICheckbox && t.localScale.x != 1f) sb.Append(" scale=").Append(t.localScale.x.ToString("0.##", Inv));
 			if (c is ParticleEmitter p && p.emit) sb.Append(" (emitting)");
 			if (c is UICheckboxTowSelect b2) sb.Append(b2.isChecked ? " (checked)" : " (unchecked)");
 		}
