@@ -125,9 +125,9 @@ public class BulletManager : MonoBehaviour {
 					if(bComboHitCheck == false && PlayerController.Instance.bBiggerItemMode == false) {
 						ScoreManager.Instance.CheckCombo(false, 0, 0);
 					}
-				// Started every frame until the delay ends, so several coroutines can be pending;
-				// each destroys the same objects and calls SkillCountCheck.
+				// Started once: Update stops here, while the coroutine and the blast's triggers go on.
 				StartCoroutine("DestroyBomb");
+				enabled = false;
 			}
 		}
 	}

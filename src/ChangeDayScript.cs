@@ -67,8 +67,8 @@ public class ChangeDayScript : MonoBehaviour {
 			} else if (bNightMode == false && bStartMode == true) {
 				float curTime = Time.time;
 				// bModeEnd makes the animation start only once, while the level stays at a
-				// multiple of 7.
-				if(bModeEnd == false && GameManager.Instance.currLevel % 7 == 0) {
+				// multiple of 7. A multiple of 11 too is a day level, so it doesn't turn night.
+				if(bModeEnd == false && GameManager.Instance.currLevel % 7 == 0 && GameManager.Instance.currLevel % 11 != 0) {
 					animation.Play("day_night");
 					fireFly.SetActive(true);
 					bModeEnd = true;

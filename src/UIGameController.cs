@@ -1076,7 +1076,7 @@ public class UIGameController : MonoBehaviour
             m_stone.transform.localScale = new Vector3(1f, 1f, 1f);
             m_slot1.transform.localScale = new Vector3(1f, 1f, 1f);
             m_slot2.transform.localScale = new Vector3(1f, 1f, 1f);
-            m_slot3.transform.localScale = new Vector3(1f, 1f, 1f);
+            m_slot3.transform.localScale = new Vector3(1.2f, 1.2f, 1f);
             m_slot4.transform.localScale = new Vector3(1f, 1f, 1f);
             // Only this slot counts dog uses into dogSpecialTotal, which feeds the dog achievement
             // in checkAchievements.
@@ -1097,6 +1097,10 @@ public class UIGameController : MonoBehaviour
                 else if (m_prevSelectSlot == m_slot1)
                 {
                     m_slot1.transform.localScale = new Vector3(1.2f, 1.2f, 1f);
+                }
+                else
+                {
+                    m_prevSelectSlot.transform.localScale = new Vector3(1.2f, 1.2f, 1f);
                 }
             }
             else
@@ -1188,6 +1192,8 @@ public class UIGameController : MonoBehaviour
         m_stone.transform.localScale = new Vector3(1.2f, 1.2f, 1f);
         m_slot1.transform.localScale = new Vector3(1f, 1f, 1f);
         m_slot2.transform.localScale = new Vector3(1f, 1f, 1f);
+        m_slot3.transform.localScale = new Vector3(1f, 1f, 1f);
+        m_slot4.transform.localScale = new Vector3(1f, 1f, 1f);
 
         // If the base ammo has run out, this opens the refill offer. Otherwise, at clip level 0, a
         // reload starts each time the stone slot is chosen.

@@ -791,6 +791,7 @@ public class UIShopController : MonoBehaviour {
             if (m_curCostPrice > (DataManager.Instance.myMoney.Value))
             {
                 m_coinLabel.text = (DataManager.Instance.myMoney.Value).ToString();
+                m_coinLabel.color = Color.red;
             }
             else
             {

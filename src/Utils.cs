@@ -10,8 +10,8 @@ public class Utils : MonoBehaviour {
 		var www = new WWW(url);
 		while (true) {
 			if (www.isDone) {
-					texture = www.texture;
-					www = null;
+					texture = www.error == null ? www.texture : null;
+					www.Dispose();
 					break;
 			}
 		}//while

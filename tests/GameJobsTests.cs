@@ -79,8 +79,9 @@ public class GameJobsTests : GameTest
 		Assert.Equal(GameManager.bulletOption.BOMB, Gm.currBulletOption);
 		Assert.True(Checked("Slot4") && !Checked("Slot2"));
 
-		// The dog slot sets the dogs on every wolf and keeps the bomb chosen.
+		// The dog slot sets the dogs on every wolf and keeps the bomb chosen and highlighted.
 		Run("tap " + H + "Slots/Slot3", "wait 0.1");
+		Assert.Equal(1.2f, Find(H + "Slots/Slot4").transform.localScale.x);
 		Assert.Equal(3, Gm.p_hitWolfNum.Value);
 		Assert.Equal(0, Gm.bulletCounts[3]);
 		Assert.Equal(1, Dm.dogSpecialTotal);
@@ -106,6 +107,10 @@ public class GameJobsTests : GameTest
 		Run("shoot 480 320", "send UI Root/Game ReloadSelect");
 		Assert.Equal(6, Gm.clipCounts);
 		Assert.Equal(51, Gm.bulletCounts[0]);
+
+		// The stone takes the highlight from the bomb slot.
+		Run("tap " + H + "Slots/Slot4", "tap " + H + "Slots/Stone");
+		Assert.Equal(1f, Find(H + "Slots/Slot4").transform.localScale.x);
 	}
 
 	[Fact]

@@ -183,7 +183,7 @@ namespace UnityEngine
 	}
 
 	// Synchronous: done once constructed. file:// reads the file, http(s):// downloads.
-	public class WWW
+	public class WWW : IDisposable
 	{
 		static readonly HttpClient http = new HttpClient();
 		public string url { get; private set; }
@@ -214,6 +214,9 @@ namespace UnityEngine
 				error = e.Message;
 			}
 		}
+
+		// Lets the downloaded bytes go.
+		public void Dispose() { bytes = null; }
 
 		public string text { get { return bytes == null ? "" : Encoding.UTF8.GetString(bytes); } }
 		// A new texture of the image's size each time; null when nothing was read.
