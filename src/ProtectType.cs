@@ -2,8 +2,8 @@ using UnityEngine;
 
 public class ProtectType
 {
-    protected string pzqnruq;
-    protected string omiurq;
+    protected string key;
+    protected string cipherText;
     /// <summary>
     /// Plain display copy; Value's getter never reads it.
     /// </summary>
@@ -22,10 +22,10 @@ public class ProtectType
     protected static string words = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789";
     public void Init(int val)
     {
-        pzqnruq = "";
+        key = "";
         for (var i = 0; i < 16; ++i)
         {
-            pzqnruq += words[Random.Range(0, words.Length)];
+            key += words[Random.Range(0, words.Length)];
         }
         do_not_hacking = val;
         Value = val;
@@ -37,21 +37,19 @@ public class ProtectType
         {
             do_not_hacking = value;
 
-            string rghfgq = value.ToString();
+            string plainText = value.ToString();
 
             AESCipher cipher = AESCipher.Instance;
             // The shared cipher is re-keyed with this instance's key before each use.
-            cipher.Init(pzqnruq, pzqnruq);
-            omiurq = cipher.Encrypt(rghfgq);
+            cipher.Init(key, key);
+            cipherText = cipher.Encrypt(plainText);
         }
         get{
             AESCipher cipher = AESCipher.Instance;
-            cipher.Init(pzqnruq, pzqnruq);
-            string rghfgq = cipher.Decrypt(omiurq);
+            cipher.Init(key, key);
+            string plainText = cipher.Decrypt(cipherText);
 
-            int rtn = int.Parse(rghfgq);
-
-            return rtn;
+            return int.Parse(plainText);
         }
     }
 
