@@ -107,7 +107,7 @@ public class BulletManager : MonoBehaviour {
 				// so nearby enemies are caught in the blast.
 				thisTransform.rigidbody.velocity = new Vector3(0, 0, 0);	// 이동중이지 않도록 해줌
 
-				if((int)GameManager.Instance.currBulletGrade == 0) {
+				if(GameManager.Instance.currBulletGrade == GameManager.bulletGrade.STONE) {
 					thisTransform.localScale = new Vector3(20f, 20f, 20f);	// 돌멩이만 사이즈 키움
 				} else {
 					thisTransform.localScale = new Vector3(12f, 12f, 12f);	// 폭탄 런칭 후 폭발 스케일 키움
@@ -231,11 +231,11 @@ public class BulletManager : MonoBehaviour {
 			bulletPower = 500;
 			int skillIndex_3 = DataManager.Instance.GetUnlockSkills(3);
 			int skill_bonusPercent_3 = DataManager.Instance.skillUpgradePercentage[3, skillIndex_3];
-			// A BOMB projectile also gets the grade power below, which replaces the 500 set here,
-			// so only the bomb bonus survives when no grade matches.
+			// A BOMB projectile keeps this power whatever its grade; the grade powers below are the
+			// other branches.
 			bulletPower = bulletPower*(100+skill_bonusPercent_3)/100;
 		}
-		else if((int)GameManager.Instance.currBulletGrade == 0) {
+		else if(GameManager.Instance.currBulletGrade == GameManager.bulletGrade.STONE) {
 			bulletPower = 50+20*(DataManager.Instance.GetWeaponLevel(0)+1);
 		}
 		else if(GameManager.Instance.currBulletGrade == GameManager.bulletGrade.MACE) {
@@ -300,7 +300,6 @@ public class BulletManager : MonoBehaviour {
 		// The blast effect is placed just above the ground no matter the height at which it goes
 		// off.
 		hitPos.y = 0.03f;
-		hitPos.z = hitPos.z;
 		EffectManager.Instance.ShowEffect(EffectManager.EFFECT.BOMB, hitPos);
 		SoundManager.Instance.PlayEffectSound (SoundManager.EFFECTLIST.BOMB, 1f, 1f);
 	}

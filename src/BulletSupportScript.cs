@@ -56,7 +56,7 @@ public class BulletSupportScript : MonoBehaviour {
 	}
 
 	void SetSupport() {
-		if((int)GameManager.Instance.currBulletGrade == 0) {
+		if(GameManager.Instance.currBulletGrade == GameManager.bulletGrade.STONE) {
 			curBullet = bullet.STONE;
 			supportObj[0].SetActive (true);
 		}
