@@ -65,7 +65,6 @@ public class ChangeDayScript : MonoBehaviour {
 				startTime = Time.time;
 				bStartMode = true;
 			} else if (bNightMode == false && bStartMode == true) {
-				float curTime = Time.time;
 				// bModeEnd makes the animation start only once, while the level stays at a
 				// multiple of 7. A multiple of 11 too is a day level, so it doesn't turn night.
 				if(bModeEnd == false && GameManager.Instance.currLevel % 7 == 0 && GameManager.Instance.currLevel % 11 != 0) {
@@ -92,7 +91,6 @@ public class ChangeDayScript : MonoBehaviour {
 				startTime = Time.time;
 				bStartMode = true;
 			} else if (bNightMode == true && bStartMode == true) {
-				float curTime = Time.time;
 				if (bModeEnd == false && GameManager.Instance.currLevel % 11 == 0) {
 					transform.GetChild(0).renderer.material.mainTexture = bgTextures[0];
 					transform.GetChild(1).renderer.material.mainTexture = bgTextures[0];

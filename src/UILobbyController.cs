@@ -20,7 +20,7 @@ public class UILobbyController : MonoBehaviour {
                 // If it is still null, create a new instance
                 if (m_uiLobbyController == null)
                 {
-                    m_uiLobbyController = new GameObject("UI Lobby Controller").AddComponent<UILobbyController>() as UILobbyController;
+                    m_uiLobbyController = new GameObject("UI Lobby Controller").AddComponent<UILobbyController>();
                 }
             }
             return m_uiLobbyController;
@@ -194,8 +194,6 @@ public class UILobbyController : MonoBehaviour {
             // it.
             if (!UIController.Instance.m_isGuest) {
                 UIController.Instance.CreateLoadingPanel(true);
-
-                string node = DataManager.Instance.bestScore.Value.ToString();
             }
 
             NGUITools.SetActive(m_inappPanel, false);
@@ -318,7 +316,6 @@ public class UILobbyController : MonoBehaviour {
     void StartGame()
     {
         print("StartGame");
-        float tmp = DataManager.Instance.CurEquipPrice;
 
         // A game starts only with at least one slingshot left. Otherwise a popup appears, and its
         // OK button opens the slingshot purchase panel.
@@ -351,10 +348,10 @@ public class UILobbyController : MonoBehaviour {
 
             UIShopController.Instance.CalculateFreeBooster();
         }else{
-            GameObject ppp = (GameObject)NGUITools.AddChild(GameObject.Find("Popup Pos"), Resources.Load("_UI/Prefeb/Panel Popup") as GameObject);
-            ppp.GetComponent<UIPopup>().explanationLabel.text =Localization.instance.Get("Slingshot")+Localization.instance.Get("ShortageMove");
-            ppp.GetComponent<UIPopup>().submitLabel.text = Localization.instance.Get("Ok");
-            ppp.GetComponent<UIPopup>().SetClickDelegate(GetSlingshotClickDelegate);
+            GameObject pop = NGUITools.AddChild(GameObject.Find("Popup Pos"), Resources.Load("_UI/Prefeb/Panel Popup") as GameObject);
+            pop.GetComponent<UIPopup>().explanationLabel.text =Localization.instance.Get("Slingshot")+Localization.instance.Get("ShortageMove");
+            pop.GetComponent<UIPopup>().submitLabel.text = Localization.instance.Get("Ok");
+            pop.GetComponent<UIPopup>().SetClickDelegate(GetSlingshotClickDelegate);
         }
     }
 
