@@ -85,11 +85,11 @@ public class UIShopController : MonoBehaviour {
     {
         return PlayerPrefs.GetInt(GetBulletUnlockName(idx));
     }
-    public void SetBulltUnLockData(int idx) 
+    public void SetBulletUnLockData(int idx) 
     { 
         PlayerPrefs.SetInt(GetBulletUnlockName(idx), 1); 
     }
-    public void SetBulltLockData(int idx)
+    public void SetBulletLockData(int idx)
     {
         PlayerPrefs.SetInt(GetBulletUnlockName(idx), 0);
     }
@@ -106,7 +106,7 @@ public class UIShopController : MonoBehaviour {
     void Start()
     {
         // Bullet 0 is always unlocked, so there is always a valid fallback selection.
-        SetBulltUnLockData(0);
+        SetBulletUnLockData(0);
         m_bulletUpgradeButtonEL.onClick = OnBulletUpgradeButtonClick;
 
         // Stones 4 and 5 show the premium-currency icon that matches the money system.
@@ -136,11 +136,11 @@ public class UIShopController : MonoBehaviour {
         {
             if (DataManager.Instance.GetUnlockWeaponState(i) == true)
             {
-                SetBulltUnLockData(i);
+                SetBulletUnLockData(i);
             }
             else
             {
-                SetBulltLockData(i);
+                SetBulletLockData(i);
             }
         }
         // Unlocked stones hide their price, lock and cover children. A stone that becomes locked
@@ -343,7 +343,7 @@ public class UIShopController : MonoBehaviour {
             {
                 NGUITools.SetActive(m_ChooseBoosts[0].transform.FindChild("Coin").gameObject, false);
                 // The upgrade arrow shows only below level 5, the top level.
-                NGUITools.SetActive(m_ChooseBoosts[0].transform.FindChild("Arrow").gameObject, level < 5 ? true : false);
+                NGUITools.SetActive(m_ChooseBoosts[0].transform.FindChild("Arrow").gameObject, level < 5);
                 NGUITools.SetActive(m_ChooseBoosts[0].transform.FindChild("Background2").gameObject, true);
                 NGUITools.SetActive(m_ChooseBoosts[0].transform.FindChild("Count1").gameObject, true);
                 NGUITools.SetActive(m_ChooseBoosts[0].transform.FindChild("Lock").gameObject, false);
@@ -367,7 +367,7 @@ public class UIShopController : MonoBehaviour {
             else
             {
                 NGUITools.SetActive(m_ChooseBoosts[1].transform.FindChild("Coin").gameObject, false);
-                NGUITools.SetActive(m_ChooseBoosts[1].transform.FindChild("Arrow").gameObject, level < 5 ? true : false);
+                NGUITools.SetActive(m_ChooseBoosts[1].transform.FindChild("Arrow").gameObject, level < 5);
                 NGUITools.SetActive(m_ChooseBoosts[1].transform.FindChild("Background2").gameObject, true);
                 NGUITools.SetActive(m_ChooseBoosts[1].transform.FindChild("Count2").gameObject, true);
                 NGUITools.SetActive(m_ChooseBoosts[1].transform.FindChild("Lock").gameObject, false);
@@ -391,7 +391,7 @@ public class UIShopController : MonoBehaviour {
             else
             {
                 NGUITools.SetActive(m_ChooseBoosts[2].transform.FindChild("Coin").gameObject, false);
-                NGUITools.SetActive(m_ChooseBoosts[2].transform.FindChild("Arrow").gameObject, level < 5 ? true : false);
+                NGUITools.SetActive(m_ChooseBoosts[2].transform.FindChild("Arrow").gameObject, level < 5);
                 NGUITools.SetActive(m_ChooseBoosts[2].transform.FindChild("Background2").gameObject, true);
                 NGUITools.SetActive(m_ChooseBoosts[2].transform.FindChild("Count3").gameObject, true);
                 NGUITools.SetActive(m_ChooseBoosts[2].transform.FindChild("Lock").gameObject, false);
@@ -415,7 +415,7 @@ public class UIShopController : MonoBehaviour {
             else
             {
                 NGUITools.SetActive(m_ChooseBoosts[3].transform.FindChild("Coin").gameObject, false);
-                NGUITools.SetActive(m_ChooseBoosts[3].transform.FindChild("Arrow").gameObject, level < 5 ? true : false);
+                NGUITools.SetActive(m_ChooseBoosts[3].transform.FindChild("Arrow").gameObject, level < 5);
                 NGUITools.SetActive(m_ChooseBoosts[3].transform.FindChild("Background2").gameObject, true);
                 NGUITools.SetActive(m_ChooseBoosts[3].transform.FindChild("Count4").gameObject, true);
                 NGUITools.SetActive(m_ChooseBoosts[3].transform.FindChild("Lock").gameObject, false);
@@ -432,7 +432,7 @@ public class UIShopController : MonoBehaviour {
             }
             else
             {
-                NGUITools.SetActive(m_ChooseBoosts[4].transform.FindChild("Arrow").gameObject, level < 5 ? true : false);
+                NGUITools.SetActive(m_ChooseBoosts[4].transform.FindChild("Arrow").gameObject, level < 5);
                 NGUITools.SetActive(m_ChooseBoosts[4].transform.FindChild("Level").gameObject, true);
             }
             m_ChooseBoosts[4].transform.FindChild("Level").GetComponent<UILabel>().text = "Lv" + level;
@@ -445,18 +445,15 @@ public class UIShopController : MonoBehaviour {
     /// </summary>
     private void CheckChooseBoosts(int _boost, bool _check)
     {
-        int _count = 0;
         switch (_boost)
         {
             case 1: {
                     if (_check)
                     {
-                        _count = DataManager.Instance.m_curMultiCount.Value - 1;
                         bUseFreeBooster[0] = true;
                     }
                     else
                     {
-                        _count = DataManager.Instance.m_curMultiCount.Value;
                         bUseFreeBooster[0] = false;
                     }
                 }
@@ -464,12 +461,10 @@ public class UIShopController : MonoBehaviour {
             case 2: {
                     if (_check)
                     {
-                        _count = DataManager.Instance.m_curDogCount.Value - 1;
                         bUseFreeBooster[1] = true;
                     }
                     else
                     {
-                        _count = DataManager.Instance.m_curDogCount.Value;
                         bUseFreeBooster[1] = false;
                     }
                 }
@@ -477,12 +472,10 @@ public class UIShopController : MonoBehaviour {
             case 3: {
                     if (_check)
                     {
-                        _count = DataManager.Instance.m_curPierceCount.Value - 1;
                         bUseFreeBooster[2] = true;
                     }
                     else
                     {
-                        _count = DataManager.Instance.m_curPierceCount.Value;
                         bUseFreeBooster[2] = false;
                     }
                 }
@@ -490,12 +483,10 @@ public class UIShopController : MonoBehaviour {
             case 4: {
                     if (_check)
                     {
-                        _count = DataManager.Instance.m_curBombCount.Value - 1;
                         bUseFreeBooster[3] = true;
                     }
                     else
                     {
-                        _count = DataManager.Instance.m_curBombCount.Value;
                         bUseFreeBooster[3] = false;
                     }
                 }
@@ -556,7 +547,7 @@ public class UIShopController : MonoBehaviour {
         DataManager.Instance.prevWeapon = (int)GameManager.Instance.itemSlot1;
         foreach (UICheckbox _btn in m_Stones)
         {
-            _btn.GetComponent<UICheckbox>().isChecked = false;
+            _btn.isChecked = false;
         }
         SetBulletModel();
         CostCheck();
@@ -665,7 +656,7 @@ public class UIShopController : MonoBehaviour {
             if (go.GetComponent<UICheckbox>().checkSprite.spriteName == chooseBoost1)
             {
                 go.GetComponent<UICheckbox>().isChecked = false;
-                m_ChooseBoosts[0].GetComponent<UICheckboxTowSelect>().isChecked = false;
+                m_ChooseBoosts[0].isChecked = false;
 
                 if (DataManager.Instance.m_curMultiCount.Value > 0)
                 {
@@ -675,7 +666,7 @@ public class UIShopController : MonoBehaviour {
             else if (go.GetComponent<UICheckbox>().checkSprite.spriteName == chooseBoost2)
             {
                 go.GetComponent<UICheckbox>().isChecked = false;
-                m_ChooseBoosts[1].GetComponent<UICheckboxTowSelect>().isChecked = false;
+                m_ChooseBoosts[1].isChecked = false;
 
                 if (DataManager.Instance.m_curDogCount.Value > 0)
                 {
@@ -685,7 +676,7 @@ public class UIShopController : MonoBehaviour {
             else if (go.GetComponent<UICheckbox>().checkSprite.spriteName == chooseBoost3)
             {
                 go.GetComponent<UICheckbox>().isChecked = false;
-                m_ChooseBoosts[2].GetComponent<UICheckboxTowSelect>().isChecked = false;
+                m_ChooseBoosts[2].isChecked = false;
 
                 if (DataManager.Instance.m_curPierceCount.Value > 0)
                 {
@@ -695,7 +686,7 @@ public class UIShopController : MonoBehaviour {
             else if (go.GetComponent<UICheckbox>().checkSprite.spriteName == chooseBoost4)
             {
                 go.GetComponent<UICheckbox>().isChecked = false;
-                m_ChooseBoosts[3].GetComponent<UICheckboxTowSelect>().isChecked = false;
+                m_ChooseBoosts[3].isChecked = false;
 
                 if (DataManager.Instance.m_curBombCount.Value > 0)
                 {
@@ -735,10 +726,10 @@ public class UIShopController : MonoBehaviour {
             { 
                 // The last checked stone decides the preview sprite. The sprite names and scales
                 // are parallel arrays indexed by stone.
-                if (m_Stones[i].GetComponent<UICheckbox>().isChecked)
+                if (m_Stones[i].isChecked)
                 {
 					m_spriteStones.GetComponent<UISprite>().spriteName = m_bulletSpriteNames[i];
-					m_spriteStones.GetComponent<UISprite>().transform.localScale = m_bulletSpriteScales[i];
+					m_spriteStones.transform.localScale = m_bulletSpriteScales[i];
 					m_bulletUpgradeSprite.spriteName = m_bulletSpriteNames[i];
 					m_bulletUpgradeSprite.transform.localScale = m_bulletSpriteScales[i];
                 }
@@ -750,7 +741,7 @@ public class UIShopController : MonoBehaviour {
             {
                 // A checked boost adds its coin price only when its free count is zero or below.
                 // While free charges remain, the boost costs nothing.
-                if (m_ChooseBoosts[i].GetComponent<UICheckboxTowSelect>().isChecked)
+                if (m_ChooseBoosts[i].isChecked)
                 {
                     if (i == 0) 
                     {
@@ -822,7 +813,7 @@ public class UIShopController : MonoBehaviour {
             int lack = upgradePrice - DataManager.Instance.myMoney.Value;
             if (lack <= 0)
             {
-                GameObject pop = (GameObject)NGUITools.AddChild(GameObject.Find("Popup Pos"), Resources.Load("_UI/Prefeb/Panel Popup") as GameObject);
+                GameObject pop = NGUITools.AddChild(GameObject.Find("Popup Pos"), Resources.Load("_UI/Prefeb/Panel Popup") as GameObject);
                 pop.GetComponent<UIPopup>().explanationLabel.text = Localization.instance.Get("UpgradeBullet");
                 pop.GetComponent<UIPopup>().submitLabel.text = Localization.instance.Get("Upgrade");
                 pop.GetComponent<UIPopup>().SetClickDelegate(UpgradeClickDelegate);
@@ -849,10 +840,10 @@ public class UIShopController : MonoBehaviour {
             }
             else
             {
-                GameObject pop = (GameObject)NGUITools.AddChild(GameObject.Find("Popup Pos"), Resources.Load("_UI/Prefeb/Panel Popup") as GameObject);
+                GameObject pop = NGUITools.AddChild(GameObject.Find("Popup Pos"), Resources.Load("_UI/Prefeb/Panel Popup") as GameObject);
                 pop.GetComponent<UIPopup>().explanationLabel.text = Localization.instance.Get("Coin") + Localization.instance.Get("ShortageMove");
                 pop.GetComponent<UIPopup>().submitLabel.text = Localization.instance.Get("Ok");
-                pop.GetComponent<UIPopup>().SetClickDelegate(GetPAClickDelegate);
+                pop.GetComponent<UIPopup>().SetClickDelegate(GetCoinClickDelegate);
             }
         }
     }
@@ -908,7 +899,7 @@ public class UIShopController : MonoBehaviour {
             SoundManager.Instance.PlayEffectSound(SoundManager.EFFECTLIST.UPGRADE);
         }
     }
-    void GetPAClickDelegate(UIPopupState state)
+    void GetCoinClickDelegate(UIPopupState state)
     {
         SoundManager.Instance.PlayEffectSound(SoundManager.EFFECTLIST.BUTTON);
         if (state == UIPopupState.Yes)
@@ -961,89 +952,89 @@ public class UIShopController : MonoBehaviour {
     /// </summary>
     public void unlockBullet2() {
         Debug.Log("unlock bullet2");
-        int size = 1;
-        SetBulltUnLockData(size);
+        int weapon = 1;
+        SetBulletUnLockData(weapon);
         GameManager.Instance.itemSlot1 = GameManager.bulletGrade.MACE;
         DataManager.Instance.prevWeapon = (int)GameManager.Instance.itemSlot1;
         foreach (UICheckbox _btn in m_Stones)
         {
-            _btn.GetComponent<UICheckbox>().isChecked = false;
+            _btn.isChecked = false;
         }
-        m_Stones[1].GetComponent<UICheckbox>().isChecked = true;
-        NGUITools.SetActive(m_Stones[size].gameObject.transform.FindChild("Coin").gameObject, false);
-        NGUITools.SetActive(m_Stones[size].gameObject.transform.FindChild("Lock").gameObject, false);
-        NGUITools.SetActive(m_Stones[size].gameObject.transform.FindChild("Sprite").gameObject, false);
+        m_Stones[weapon].isChecked = true;
+        NGUITools.SetActive(m_Stones[weapon].gameObject.transform.FindChild("Coin").gameObject, false);
+        NGUITools.SetActive(m_Stones[weapon].gameObject.transform.FindChild("Lock").gameObject, false);
+        NGUITools.SetActive(m_Stones[weapon].gameObject.transform.FindChild("Sprite").gameObject, false);
         SetBulletModel();
         CostCheck();
     }
     public void unlockBullet3() {
         Debug.Log("unlock bullet3");
-        int size = 2;
-        SetBulltUnLockData(size);
+        int weapon = 2;
+        SetBulletUnLockData(weapon);
         GameManager.Instance.itemSlot1 = GameManager.bulletGrade.WEIGHT;
         DataManager.Instance.prevWeapon = (int)GameManager.Instance.itemSlot1;
         foreach (UICheckbox _btn in m_Stones)
         {
-            _btn.GetComponent<UICheckbox>().isChecked = false;
+            _btn.isChecked = false;
         }
-        m_Stones[2].GetComponent<UICheckbox>().isChecked = true;
-        NGUITools.SetActive(m_Stones[size].gameObject.transform.FindChild("Coin").gameObject, false);
-        NGUITools.SetActive(m_Stones[size].gameObject.transform.FindChild("Lock").gameObject, false);
-        NGUITools.SetActive(m_Stones[size].gameObject.transform.FindChild("Sprite").gameObject, false);
+        m_Stones[weapon].isChecked = true;
+        NGUITools.SetActive(m_Stones[weapon].gameObject.transform.FindChild("Coin").gameObject, false);
+        NGUITools.SetActive(m_Stones[weapon].gameObject.transform.FindChild("Lock").gameObject, false);
+        NGUITools.SetActive(m_Stones[weapon].gameObject.transform.FindChild("Sprite").gameObject, false);
         SetBulletModel();
         CostCheck();
     }
     public void unlockBullet4() {
         Debug.Log("unlock bullet4");
-        int size = 3;
-        SetBulltUnLockData(size);
+        int weapon = 3;
+        SetBulletUnLockData(weapon);
         GameManager.Instance.itemSlot1 = GameManager.bulletGrade.EGG;
         DataManager.Instance.prevWeapon = (int)GameManager.Instance.itemSlot1;
         foreach (UICheckbox _btn in m_Stones)
         {
-            _btn.GetComponent<UICheckbox>().isChecked = false;
+            _btn.isChecked = false;
         }
-        m_Stones[3].GetComponent<UICheckbox>().isChecked = true;
-        NGUITools.SetActive(m_Stones[size].gameObject.transform.FindChild("Coin").gameObject, false);
-        NGUITools.SetActive(m_Stones[size].gameObject.transform.FindChild("Lock").gameObject, false);
-        NGUITools.SetActive(m_Stones[size].gameObject.transform.FindChild("Sprite").gameObject, false);
+        m_Stones[weapon].isChecked = true;
+        NGUITools.SetActive(m_Stones[weapon].gameObject.transform.FindChild("Coin").gameObject, false);
+        NGUITools.SetActive(m_Stones[weapon].gameObject.transform.FindChild("Lock").gameObject, false);
+        NGUITools.SetActive(m_Stones[weapon].gameObject.transform.FindChild("Sprite").gameObject, false);
         SetBulletModel();
         CostCheck();
     }
     public void unlockBullet5() {
-        Debug.Log("unlock bullet2");
-        int size = 4;
-        SetBulltUnLockData(size);
+        Debug.Log("unlock bullet5");
+        int weapon = 4;
+        SetBulletUnLockData(weapon);
         GameManager.Instance.itemSlot1 = GameManager.bulletGrade.FRUIT;
         DataManager.Instance.prevWeapon = (int)GameManager.Instance.itemSlot1;
 
         foreach (UICheckbox _btn in m_Stones)
         {
-            _btn.GetComponent<UICheckbox>().isChecked = false;
+            _btn.isChecked = false;
         }
-        m_Stones[4].GetComponent<UICheckbox>().isChecked = true;
-        NGUITools.SetActive(m_Stones[size].gameObject.transform.FindChild("Coin").gameObject, false);
-        NGUITools.SetActive(m_Stones[size].gameObject.transform.FindChild("Lock").gameObject, false);
-        NGUITools.SetActive(m_Stones[size].gameObject.transform.FindChild("Sprite").gameObject, false);
+        m_Stones[weapon].isChecked = true;
+        NGUITools.SetActive(m_Stones[weapon].gameObject.transform.FindChild("Coin").gameObject, false);
+        NGUITools.SetActive(m_Stones[weapon].gameObject.transform.FindChild("Lock").gameObject, false);
+        NGUITools.SetActive(m_Stones[weapon].gameObject.transform.FindChild("Sprite").gameObject, false);
         SetBulletModel();
         CostCheck();
     }
     public void unlockBullet6()
     {
         Debug.Log("unlock bullet6");
-        int size = 5;
-        SetBulltUnLockData(size);
+        int weapon = 5;
+        SetBulletUnLockData(weapon);
         GameManager.Instance.itemSlot1 = GameManager.bulletGrade.TOOL;
         DataManager.Instance.prevWeapon = (int)GameManager.Instance.itemSlot1;
 
         foreach (UICheckbox _btn in m_Stones)
         {
-            _btn.GetComponent<UICheckbox>().isChecked = false;
+            _btn.isChecked = false;
         }
-        m_Stones[5].GetComponent<UICheckbox>().isChecked = true;
-        NGUITools.SetActive(m_Stones[size].gameObject.transform.FindChild("Coin").gameObject, false);
-        NGUITools.SetActive(m_Stones[size].gameObject.transform.FindChild("Lock").gameObject, false);
-        NGUITools.SetActive(m_Stones[size].gameObject.transform.FindChild("Sprite").gameObject, false);
+        m_Stones[weapon].isChecked = true;
+        NGUITools.SetActive(m_Stones[weapon].gameObject.transform.FindChild("Coin").gameObject, false);
+        NGUITools.SetActive(m_Stones[weapon].gameObject.transform.FindChild("Lock").gameObject, false);
+        NGUITools.SetActive(m_Stones[weapon].gameObject.transform.FindChild("Sprite").gameObject, false);
         SetBulletModel();
         CostCheck();
     }
