@@ -286,7 +286,7 @@ public class UIGameController : MonoBehaviour
 		
         // The clip slider is the share of the clip left. For example, 3 of a clip size of 6 gives
         // 0.5. clipSize must not be 0.
-        m_baseStoneSlider.sliderValue = (float)GameManager.Instance.clipCounts / (float)DataManager.Instance.clipSize;
+        m_baseStoneSlider.sliderValue = (float)GameManager.Instance.clipCounts / DataManager.Instance.clipSize;
 
         int clipLv = DataManager.Instance.clipLevel;
         // An empty clip at clip level 0 needs a manual reload. The checkmark is swapped for the
@@ -744,7 +744,7 @@ public class UIGameController : MonoBehaviour
                     m_slot1SpriteName = SpriteName.dog;
                     break;
                 case GameManager.bulletOption.NULL:
-                    NGUITools.SetActive(m_slot1.transform.FindChild("Choose").gameObject, false); ;
+                    NGUITools.SetActive(m_slot1.transform.FindChild("Choose").gameObject, false);
                     break;
             }
             switch (GameManager.Instance.itemSlot3)
@@ -762,7 +762,7 @@ public class UIGameController : MonoBehaviour
                     m_slot2SpriteName = SpriteName.dog;
                     break;
                 case GameManager.bulletOption.NULL:
-                    NGUITools.SetActive(m_slot2.transform.FindChild("Choose").gameObject, false); ;
+                    NGUITools.SetActive(m_slot2.transform.FindChild("Choose").gameObject, false);
                     break;
             }
             switch (GameManager.Instance.itemSlot4)
@@ -780,7 +780,7 @@ public class UIGameController : MonoBehaviour
                     m_slot3SpriteName = SpriteName.dog;
                     break;
                 case GameManager.bulletOption.NULL:
-                    NGUITools.SetActive(m_slot3.transform.FindChild("Choose").gameObject, false); ;
+                    NGUITools.SetActive(m_slot3.transform.FindChild("Choose").gameObject, false);
                     break;
             }
             switch (GameManager.Instance.itemSlot5)
@@ -798,7 +798,7 @@ public class UIGameController : MonoBehaviour
                     m_slot4SpriteName = SpriteName.dog;
                     break;
                 case GameManager.bulletOption.NULL:
-                    NGUITools.SetActive(m_slot4.transform.FindChild("Choose").gameObject, false); ;
+                    NGUITools.SetActive(m_slot4.transform.FindChild("Choose").gameObject, false);
                     break;
             }
 
@@ -1733,7 +1733,7 @@ public class UIGameController : MonoBehaviour
 
         // Random.Range with int arguments excludes the upper bound, so each tap removes 1 or 2 HP.
         // Bringing 100 HP down to 10 therefore takes between 45 and 90 taps within the countdown.
-        wolfHP -= (float)Random.Range(1, 3);
+        wolfHP -= Random.Range(1, 3);
         m_RevangePanel.transform.FindChild("Progress Bar").GetComponent<UISlider>().sliderValue = wolfHP / 100f;
     }
 
@@ -1745,7 +1745,7 @@ public class UIGameController : MonoBehaviour
         revangingCount = 5;
         ++beatCount;
 
-        wolfHP -= (float)Random.Range(1, 3);
+        wolfHP -= Random.Range(1, 3);
         m_RevangePanel.transform.FindChild("Progress Bar").GetComponent<UISlider>().sliderValue = wolfHP / 100f;
     }
     #endregion wolf_revenge

@@ -437,9 +437,7 @@ public class UIGameOverController : MonoBehaviour {
 		if(DataManager.Instance.clipLevel < 3){
 			return recommandationGoods.Auto;
 		}
-		bool state ;
-		state = DataManager.Instance.GetUnlockWeaponState(5);
-		if(state == false){
+		if(DataManager.Instance.GetUnlockWeaponState(5) == false){
 			return recommandationGoods.Tools;
 		}
 		if(DataManager.Instance.m_numSlingshot.Value < 9999){
