@@ -382,19 +382,19 @@ public class UIGameController : MonoBehaviour
         //wave up
         if (GameManager.Instance.currState == GameManager.gameState.GAME && GameManager.Instance.currentGameMode == GameManager.gameMode.NORMAL)
         {
-            int temp = TimerScript.Instance.secondsToNextWave();
+            int secondsLeft = TimerScript.Instance.secondsToNextWave();
 			// The next-wave banner shows only 1 to 7 seconds before the wave. Above 5 it shows
 			// text; at 5 and below it shows the seconds left.
-			if( (temp >= 1) && (temp <= 7) )
+			if( (secondsLeft >= 1) && (secondsLeft <= 7) )
             {
                 NGUITools.SetActive(m_nextWave, true);
-				if (temp > 5)
+				if (secondsLeft > 5)
 				{
 					m_nextWave.transform.FindChild("NextWaveLabel").GetComponent<UILabel>().text = "新的一波即将开始";
 				}
 				else
 				{
-					m_nextWave.transform.FindChild("NextWaveLabel").GetComponent<UILabel>().text = string.Empty + temp;
+					m_nextWave.transform.FindChild("NextWaveLabel").GetComponent<UILabel>().text = string.Empty + secondsLeft;
 				}
             }
             else
