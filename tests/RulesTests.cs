@@ -1,5 +1,5 @@
-// The rules, branches and error paths the jobs rest on, and the mends of issue 5 (commit 4489703), each case
-// through the game's own code as the program joins it.
+// The rules, branches and error paths that the game rests on, each case through the game's own code as the
+// program joins it.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -86,7 +86,7 @@ public class RulesTests : GameTest
 	}
 
 	// The login streak: a first launch is day 1, the next day adds one, a gap starts again at 1, a second launch the
-	// same day keeps it (mend 5), the day after day 7 is day 1 again. The daily panel checks the streak's days while
+	// same day keeps it, the day after day 7 is day 1 again. The daily panel checks the streak's days while
 	// today's reward is due.
 	[Theory]
 	[InlineData(0, 1, 1, true)]
@@ -131,8 +131,8 @@ public class RulesTests : GameTest
 	}
 
 	// checkAchievements flags the first achievement due, one a frame, and shows its banner: 1000/5000 sheep and
-	// 2000/10000 wolves in all, 200/500/800 wolves in a round (800: mend 1), 50/100/200 sheep in a round, 100 foxes,
-	// 100 dog packs. Two due in the last branch flag only the first (mend 2). The 10,000 wolves' banner names 2500.
+	// 2000/10000 wolves in all, 200/500/800 wolves in a round, 50/100/200 sheep in a round, 100 foxes,
+	// 100 dog packs. Two due in the last branch flag only the first. The 10,000 wolves' banner names 2500.
 	[Theory]
 	[InlineData("rescueTotal=1000", 0, 0, "AchievementRescue1000", "成就: 羊羊守卫者")]
 	[InlineData("rescueTotal=5000;AchievementRescue1000=2", 0, 0, "AchievementRescue5000", "成就: 羊羊拯救者")]
@@ -265,7 +265,7 @@ public class RulesTests : GameTest
 	};
 
 	// What each product grants when the store answers paid during a round (from 10 slingshots, 9 after the start),
-	// and its analytics event (gift 3's name and the fruit's unit price: mend 8).
+	// and its analytics event (gift 3's name and the fruit's unit price).
 	[Theory]
 	[InlineData(1, "wool=120", "GA.Pay 6 AppStore wool1 120 0.05")]
 	[InlineData(2, "wool=400", "GA.Pay 18 AppStore wool2 400 0.02")]
@@ -313,7 +313,7 @@ public class RulesTests : GameTest
 
 	// The store's refusal resumes a paused round for the coin pack, the four refills, the fox, the rebirth and the
 	// auto reload (7, 13-16, 18, 19, 31); the rebirth's refusal then ends the round. Other refusals leave the round
-	// paused, and in the lobby nothing is resumed (the game-over screen: GameJobsTests).
+	// paused, and in the lobby nothing is resumed (the game-over screen: RoundTests).
 	[Theory]
 	[InlineData(7, true, State.GAME)]
 	[InlineData(13, true, State.GAME)]
@@ -422,7 +422,7 @@ public class RulesTests : GameTest
 		Assert.Equal(cost, Dm.CurEquipPrice);
 	}
 
-	// ProtectType keeps its number under its own key; Init again starts a new key and keeps working (mend 6).
+	// ProtectType keeps its number under its own key; Init again starts a new key and keeps working.
 	[Theory]
 	[InlineData(5000, -42)]
 	public void Rule_ProtectType(int first, int second)
@@ -435,7 +435,7 @@ public class RulesTests : GameTest
 		Assert.Equal(first, p.Value);
 	}
 
-	// Every fifth wave offers the auto reload below level 3, its price written into the auto panel (mend 3), and
+	// Every fifth wave offers the auto reload below level 3, its price written into the auto panel, and
 	// the coin pack from level 3; either pauses the round and holds off the pause menu and the way back.
 	[Theory]
 	[InlineData(0, "Buy Auto Panel", "6")]
@@ -457,7 +457,7 @@ public class RulesTests : GameTest
 	}
 
 	// After a refill or a fox asked of the store (refused here), the base-ammo refill (coins enough or not: the
-	// special offer) and the fifth wave's auto offer open again (mend 4).
+	// special offer) and the fifth wave's auto offer open again.
 	[Theory]
 	[InlineData("tap UI Root/Game/Slots/Slot1", "Buy Panel", "Buy Bullet Panel")]
 	[InlineData("tap UI Root/Game/Slots/Slot1", "Buy Panel", "Buy Special Panel")]
@@ -486,7 +486,7 @@ public class RulesTests : GameTest
 
 	// After a skill's upgrade to level 5 hid the upgrade panel's buttons and prices, the next panel below level 5
 	// shows its own again: a skill's buyButton, CoinSprite2 and Price Label2, the auto reload's upButton,
-	// CoinSprite1 and Price Label1 (mend 7).
+	// CoinSprite1 and Price Label1.
 	[Theory]
 	[InlineData("Boost2", "2000", "upButton,CoinSprite1,Price Label1,buyButton,CoinSprite2,Price Label2")]
 	[InlineData("Boost5", "4000", "upButton,CoinSprite1,Price Label1")]

@@ -1,9 +1,9 @@
-// The lobby and shop jobs of JOBS.md (1-10, 19, 27), each through the buttons a player taps.
+// The lobby and the shop, the loading and the saved data, each through the buttons a player taps.
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class LobbyJobsTests : GameTest
+public class LobbyTests : GameTest
 {
 	const string L = "UI Root/Lobby/";
 	const string Shop = L + "Shop/";
@@ -24,7 +24,7 @@ public class LobbyJobsTests : GameTest
 	static void Grant(string id) => Find("Native Extention").SendMessage("CompleteInAppPurchase", id);
 
 	[Fact]
-	public void Job01_LobbyShowsBoardsLevelAndShop()
+	public void LobbyShowsBoardsLevelAndShop()
 	{
 		Played("int bestScore=1200", "int BestCombo=7", "int mostWolfKill=30", "int rescueSheeps=40", "int gameLevel=3",
 			"int gameExp=45", "int weaponLevel0=2", "int skillCount0=12", "int skillCount3=4", "int myMoney=777");
@@ -56,7 +56,7 @@ public class LobbyJobsTests : GameTest
 	}
 
 	[Fact]
-	public void Job02_DailyRewardOnFirstLaunchOnly()
+	public void DailyRewardOnFirstLaunchOnly()
 	{
 		Start();
 		Assert.True(Shown(L + "Daily"));
@@ -74,7 +74,7 @@ public class LobbyJobsTests : GameTest
 	}
 
 	[Fact]
-	public void Job03_GiftPacksGoToTheStore()
+	public void GiftPacksGoToTheStore()
 	{
 		Played("int hasGotGift1=1", "int numSlingshot=5");
 		Run("tap " + L + "Right Panel/Gift Button");
@@ -100,7 +100,7 @@ public class LobbyJobsTests : GameTest
 	}
 
 	[Fact]
-	public void Job04_AchievementsPayFromStateOneOnce()
+	public void AchievementsPayFromStateOneOnce()
 	{
 		Played("int myMoney=100", "int AchievementRescueSingle50=1", "int AchievementRescueSingle100=2");
 		Run("tap " + L + "Right Panel/Achievement Button");
@@ -123,7 +123,7 @@ public class LobbyJobsTests : GameTest
 	}
 
 	[Fact]
-	public void Job05_StartRoundSpendsASlingshot()
+	public void StartRoundSpendsASlingshot()
 	{
 		Played("int numSlingshot=3", "int bestScore=900", "int gameLevel=4", "int curMultiCount=2");
 		Run("tap " + Shop + "Boosts/Boost1");
@@ -154,7 +154,7 @@ public class LobbyJobsTests : GameTest
 	}
 
 	[Fact]
-	public void Job06_InAppPagesAndLackNotice()
+	public void InAppPagesAndLackNotice()
 	{
 		Played("int myMoney=0", "int numSlingshot=5");
 		Run("tap " + L + "Right Panel/Wool Button");
@@ -192,7 +192,7 @@ public class LobbyJobsTests : GameTest
 	}
 
 	[Fact]
-	public void Job07_ShopWeaponsGrantAndChoose()
+	public void ShopWeaponsGrantAndChoose()
 	{
 		Played("int myMoney=0");
 		Grant("9");
@@ -225,7 +225,7 @@ public class LobbyJobsTests : GameTest
 	}
 
 	[Fact]
-	public void Job08_WeaponUpgradeByPopup()
+	public void WeaponUpgradeByPopup()
 	{
 		Played("int myMoney=5000");
 		Run("tap " + Shop + "Upgrade/Upgrade Button");
@@ -257,7 +257,7 @@ public class LobbyJobsTests : GameTest
 	}
 
 	[Fact]
-	public void Job09_SkillAndAutoReloadUpgrades()
+	public void SkillAndAutoReloadUpgrades()
 	{
 		Played("int myMoney=5000", "int skillLevel0=1", "int skillLevel2=5");
 		const string Panel = Shop + "Skill Upgrade";
@@ -297,7 +297,7 @@ public class LobbyJobsTests : GameTest
 	}
 
 	[Fact]
-	public void Job10_BoostChoiceAndCost()
+	public void BoostChoiceAndCost()
 	{
 		Played("int myMoney=5000", "int curMultiCount=1");
 		const string Slot1 = Shop + "Choose Slot1", Slot2 = Shop + "Choose Slot2";
@@ -331,7 +331,7 @@ public class LobbyJobsTests : GameTest
 	}
 
 	[Fact]
-	public void Job19_LoadingProgressToTheGame()
+	public void LoadingProgressToTheGame()
 	{
 		const string Loading = "Popup Pos/Panel Loading(Clone)";
 		Played();
@@ -347,7 +347,7 @@ public class LobbyJobsTests : GameTest
 	}
 
 	[Fact]
-	public void Job27_SavedDataAfterRestart()
+	public void SavedDataAfterRestart()
 	{
 		Played("int myMoney=5000", "int AchievementRescueSingle50=1", "int numSlingshot=4");
 		Run("tap " + L + "Right Panel/Achievement Button", "tap " + L + "Achievements/Ach1/button");

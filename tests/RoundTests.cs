@@ -1,4 +1,4 @@
-// Jobs 11-18 and 20-26 of JOBS.md: the round's HUD, its purchases, projectiles, background, store bridge and data.
+// The round: its HUD, its purchases, projectiles, background and game-over screen; the store bridge and the data.
 using System;
 using System.IO;
 using System.Linq;
@@ -8,7 +8,7 @@ using System.Text;
 using UnityEngine;
 using Xunit;
 
-public class GameJobsTests : GameTest
+public class RoundTests : GameTest
 {
 	const string H = "UI Root/Game/";
 	static string[] Unlocked = { "int skillLevel0=1", "int skillLevel1=1", "int skillLevel2=1", "int skillLevel3=1" };
@@ -18,7 +18,7 @@ public class GameJobsTests : GameTest
 	void WaitFor(string path) { for (int i = 0; i < 1000 && !Shown(path); i++) Run("wait 0.02"); }
 
 	[Fact]
-	public void Job11_Hud()
+	public void Hud()
 	{
 		Played(Unlocked.Concat(new[] { "int skillCount0=5", "int skillCount1=10", "int skillCount2=1", "int skillCount3=2", "int myMoney=5000" }).ToArray());
 		StartRound();
@@ -67,7 +67,7 @@ public class GameJobsTests : GameTest
 	}
 
 	[Fact]
-	public void Job12_AmmoSlotsAndReload()
+	public void AmmoSlotsAndReload()
 	{
 		Played(Unlocked.Concat(new[] { "int skillCount0=1", "int skillCount1=5", "int skillCount2=1", "int skillCount3=2" }).ToArray());
 		StartRound();
@@ -114,7 +114,7 @@ public class GameJobsTests : GameTest
 	}
 
 	[Fact]
-	public void Job13_InGamePurchases()
+	public void InGamePurchases()
 	{
 		Played("int skillLevel1=1", "int myMoney=600");
 		StartRound();
@@ -185,7 +185,7 @@ public class GameJobsTests : GameTest
 	}
 
 	[Fact]
-	public void Job14_PauseResumeAndBackToLobby()
+	public void PauseResumeAndBackToLobby()
 	{
 		Played("int skillLevel1=1", "int myMoney=100");
 		StartRound();
@@ -240,7 +240,7 @@ public class GameJobsTests : GameTest
 	}
 
 	[Fact]
-	public void Job15_AchievementBanner()
+	public void AchievementBanner()
 	{
 		Played("int killWolfTotal=1999");
 		StartRound();
@@ -258,7 +258,7 @@ public class GameJobsTests : GameTest
 	}
 
 	[Fact]
-	public void Job16_FinalWolfShowdown()
+	public void FinalWolfShowdown()
 	{
 		Played();
 		StartRound();
@@ -297,7 +297,7 @@ public class GameJobsTests : GameTest
 	}
 
 	[Fact]
-	public void Job17_EffectsOnTheHud()
+	public void EffectsOnTheHud()
 	{
 		Played("int foxCount=1", "int skillLevel2=1", "int skillCount2=1");
 		StartRound();
@@ -334,7 +334,7 @@ public class GameJobsTests : GameTest
 	}
 
 	[Fact]
-	public void Job18_HelpScreen()
+	public void HelpScreen()
 	{
 		Start("int launchedDays=1", "string lastLaunchDay=" + Today, "string lastRewardDay=" + Today);
 		StartRound();
@@ -363,7 +363,7 @@ public class GameJobsTests : GameTest
 	}
 
 	[Fact]
-	public void Job20_GameOver()
+	public void GameOver()
 	{
 		Played("int gameExp=90", "int bestScore=1500", "int clipLevel=3", "int numSlingshot=2");
 		StartRound();
@@ -415,7 +415,7 @@ public class GameJobsTests : GameTest
 	}
 
 	[Fact]
-	public void Job21_Projectiles()
+	public void Projectiles()
 	{
 		Played("int foxCount=1", "int skillLevel3=1", "int skillCount3=1");
 		StartRound();
@@ -457,7 +457,7 @@ public class GameJobsTests : GameTest
 	}
 
 	[Fact]
-	public void Job22_WeaponModel()
+	public void WeaponModel()
 	{
 		Played("int prevWeapon=1", "int weaponUnlock1=1");
 		Assert.False(Shown("Support Mace(Clone)"));
@@ -471,7 +471,7 @@ public class GameJobsTests : GameTest
 	}
 
 	[Fact]
-	public void Job23_DayAndNight()
+	public void DayAndNight()
 	{
 		Played();
 		StartRound();
@@ -503,7 +503,7 @@ public class GameJobsTests : GameTest
 	}
 
 	[Fact]
-	public void Job24_StoreBridge()
+	public void StoreBridge()
 	{
 		Played("int bestScore=1234", "int skillLevel0=1", "int skillLevel1=1");
 		Assert.Equal(new[] { 1234 }, Phone.Scores["bestScore"]);
@@ -549,7 +549,7 @@ public class GameJobsTests : GameTest
 	}
 
 	[Fact]
-	public void Job25_ProtectedValue()
+	public void ProtectedValue()
 	{
 		var p = new ProtectType(12345);
 		var fields = typeof(ProtectType).GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
@@ -571,7 +571,7 @@ public class GameJobsTests : GameTest
 	}
 
 	[Fact]
-	public void Job26_LoadImage()
+	public void LoadImage()
 	{
 		string png = Path.Combine(Path.GetTempPath(), "slingshot-" + Guid.NewGuid().ToString("N") + ".png");
 		File.WriteAllBytes(png, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAMAAAACCAIAAAASFvFNAAAAEElEQVR4nGP4z8AAQQxwFgBB0gX7h/C5SAAAAABJRU5ErkJggg=="));
