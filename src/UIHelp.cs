@@ -19,7 +19,7 @@ public class UIHelp : MonoBehaviour
 	/// </summary>
 	private Texture2D[] m_helpTextures = new Texture2D[ MAX_SPRITE_COUNT ];
 	
-	private int m_curSpriteCount;
+	private int m_curSpriteIndex;
 	
 	private float m_mouseDownPositionX;
 	private float m_deltaPositionX;
@@ -29,7 +29,7 @@ public class UIHelp : MonoBehaviour
 	
 	void Start()
 	{
-		m_pageLabel.text = ( m_curSpriteCount + 1 ).ToString() + " / " + MAX_SPRITE_COUNT;
+		m_pageLabel.text = ( m_curSpriteIndex + 1 ).ToString() + " / " + MAX_SPRITE_COUNT;
 		
 		for( int i = 0; i < m_helpTextures.Length; i++ )
 		{
@@ -104,29 +104,29 @@ public class UIHelp : MonoBehaviour
 		if( deltaPositionX > 0 )
 		{
 			// Dragging right goes to the previous page; from 0 it wraps to MAX_SPRITE_COUNT - 1.
-			m_curSpriteCount--;
+			m_curSpriteIndex--;
 			
-			if( m_curSpriteCount < 0 )
+			if( m_curSpriteIndex < 0 )
 			{
-				m_curSpriteCount += MAX_SPRITE_COUNT;
+				m_curSpriteIndex += MAX_SPRITE_COUNT;
 			}
 			
-			m_helpTextrue.mainTexture = m_helpTextures[ m_curSpriteCount ];
-			m_pageLabel.text = ( m_curSpriteCount + 1 ).ToString() + " / " + MAX_SPRITE_COUNT;
-			TutorialMentActive(m_curSpriteCount + 1);
+			m_helpTextrue.mainTexture = m_helpTextures[ m_curSpriteIndex ];
+			m_pageLabel.text = ( m_curSpriteIndex + 1 ).ToString() + " / " + MAX_SPRITE_COUNT;
+			TutorialMentActive(m_curSpriteIndex + 1);
 		}
 		else if( deltaPositionX < 0 )
 		{
-			m_curSpriteCount++;
+			m_curSpriteIndex++;
 			
-			if( m_curSpriteCount >= MAX_SPRITE_COUNT )
+			if( m_curSpriteIndex >= MAX_SPRITE_COUNT )
 			{
-				m_curSpriteCount -= MAX_SPRITE_COUNT;
+				m_curSpriteIndex -= MAX_SPRITE_COUNT;
 			}
 			
-			m_helpTextrue.mainTexture = m_helpTextures[ m_curSpriteCount ];
-			m_pageLabel.text = ( m_curSpriteCount + 1 ).ToString() + " / " + MAX_SPRITE_COUNT;
-			TutorialMentActive(m_curSpriteCount + 1);
+			m_helpTextrue.mainTexture = m_helpTextures[ m_curSpriteIndex ];
+			m_pageLabel.text = ( m_curSpriteIndex + 1 ).ToString() + " / " + MAX_SPRITE_COUNT;
+			TutorialMentActive(m_curSpriteIndex + 1);
 		}
 	}
 	
