@@ -173,8 +173,6 @@ public class UIGameOverController : MonoBehaviour {
 			UIController.Instance.CharacterLevelPercent = (int)GameManager.Instance.currExp;
 			UIController.Instance.m_prevExp = (int)GameManager.Instance.currExp;
 		}
-		else {
-		}	
 	}
 	
 	/// <summary>
